@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Data;
 using System.Windows.Forms;
-using CommOp.Controls.Win32;
 using CommOp.Data;
 using CommOp.Parser;
 

@@ -1,7 +1,4 @@
 using CommOp.Data;
-using CommOp.Enum;
-using CommOp.Utility;
-using IAutoSendPlugin;
 using System;
 using System.Collections;
 using System.ComponentModel;

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Drawing;
 using System.Windows.Forms;
-using CommOp.Config;
 using CommOp.Data;
 
 namespace CommOp.Controls

@@ -12,6 +12,11 @@ namespace CommOp.Data
 
 		public abstract string GetStatusString();
 
+		public override string[] GetItemStrings()
+		{
+			return new string[]{LinkName, Type.ToString(), GetStatusString(), GetCommentString()};
+		}
+
 		public static string[] GetHeaderStrings()
 		{
 			// Returns four entries, the last null, so callers walking every header must handle a
