@@ -1,6 +1,7 @@
 using System;
 namespace CommOp.Data
 {
+	[Serializable]
 	public abstract class LinkData : CommandData
 	{
 
