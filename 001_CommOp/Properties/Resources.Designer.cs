@@ -1,0 +1,25 @@
+namespace CommOp.Properties
+{
+    /// <summary>
+    /// Strongly typed access to Properties/Resources.resx.
+    /// </summary>
+    internal class Resources
+    {
+        private static global::System.Resources.ResourceManager resourceMan;
+
+        internal static global::System.Resources.ResourceManager ResourceManager
+        {
+            get
+            {
+                if (resourceMan == null)
+                    resourceMan = new global::System.Resources.ResourceManager("CommOp.Properties.Resources", typeof(Resources).Assembly);
+                return resourceMan;
+            }
+        }
+
+        internal static global::System.Drawing.Bitmap cover
+        {
+            get { return (global::System.Drawing.Bitmap)ResourceManager.GetObject("cover"); }
+        }
+    }
+}
