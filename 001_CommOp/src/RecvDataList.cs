@@ -1,3 +1,4 @@
+using CommOp.Controls;
 using CommOp.Data;
 using System;
 using System.ComponentModel;
