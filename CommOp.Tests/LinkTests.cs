@@ -170,7 +170,7 @@ namespace CommOp.Tests
                 "xl/9SeYwMTAhMAkGBSsOAwIaBQAEFD5d/04I/p78lAzKk/RArXV3Du7kBAgWxL27Od2TUwICCAA="), "");
             TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
-            Task serverTask = Task.Run(() =>
+            Task.Run(() =>
             {
                 using (TcpClient peer = listener.AcceptTcpClient())
                 using (SslStream ssl = new SslStream(peer.GetStream()))
@@ -183,7 +183,9 @@ namespace CommOp.Tests
             try
             {
                 Assert.True(WaitFor(() => client.IsConnected));
-                Assert.True(Task.Run(() => client.SwitchToTLS("localhost")).Wait(10000), "TLS handshake hung");
+                Thread tls = new Thread(() => client.SwitchToTLS("localhost"));
+                tls.Start();
+                Assert.True(tls.Join(10000), "TLS handshake hung");
                 Assert.False(client.TLSMode);
             }
             finally
