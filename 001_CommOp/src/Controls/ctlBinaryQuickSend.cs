@@ -263,8 +263,7 @@ namespace CommOp.Controls
 			if (CheckInstanceInputValid())
 			{
 				mData.Content = GetInstanceData(true);
-                // This cast relies on the same ordering between the combo index and emViewFormat.
-                mData.Format = (emViewFormat)cmbShowFormat.SelectedIndex;
+                mData.Format = cmbShowFormat.SelectedIndex == 0 ? emViewFormat.Hex : emViewFormat.Dec;
 				frmDataEditor frm = new frmDataEditor(mData, mConfig);
 
 				if (frm.ShowDialog() == DialogResult.OK)
@@ -327,9 +326,8 @@ namespace CommOp.Controls
 
 		private void RefreshComboBox()
 		{
-			// The format's numeric value is used directly as the combo index, so Hex and Dec must
-			// stay 0 and 1 in the same order as the "HEX" and "DEC" items.
-			int index = (int)mData.Format;
+			// "HEX" is item 0 and "DEC" item 1; any other format shows as HEX.
+			int index = mData.Format == emViewFormat.Dec ? 1 : 0;
 			cmbShowFormat.SelectedIndex = index;
 		}
 

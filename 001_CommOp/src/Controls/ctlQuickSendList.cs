@@ -120,6 +120,10 @@ namespace CommOp.Controls
                         {
                             AddHttpPanel(itemData.Name);
                         }
+                        if (itemData.ControlData.GetType() == typeof(I2CQuickSendControlData))
+                        {
+                            AddI2cPanel(itemData.Name);
+                        }
 
                         ((ctlQuickSend)mPanels[i]).IsSendEnable = IsSendEnable;
                         ((ctlQuickSend)mPanels[i]).Init(itemData.ControlData);

@@ -62,6 +62,7 @@ namespace CommOp.Data
     [Serializable]
     public class TerminalQuickSendControlData : BaseData
     {
+        public bool AddToList;
     }
 
     [Serializable]
@@ -79,6 +80,12 @@ namespace CommOp.Data
     [Serializable]
     public class CustomizedData : BaseData
     {
+        public bool AddToList;
+        /// <summary>
+        /// Parallel: the type name and the value of each field, in the order they are packed.
+        /// </summary>
+        public string[] FieldTypes = new string[0];
+        public string[] FieldValues = new string[0];
     }
 
     [Serializable]
@@ -96,10 +103,20 @@ namespace CommOp.Data
     [Serializable]
     public class HttpControlData : BaseData
     {
+        public bool AddToList;
+        public string Method = "GET";
+        public string Path = "/";
+        public string Host = "";
+        public string Headers = "";
+        public string Body = "";
     }
 
     [Serializable]
     public class I2CQuickSendControlData : BaseData
     {
+        public bool AddToList;
+        public byte Address;
+        public string WriteData = "";
+        public int ReadLength;
     }
 }
