@@ -134,9 +134,9 @@ namespace CommOp.Controls
 				this.mData = value;
 				if (mData != null)
 				{
-					txtQuickSend.Text = mData.GetViewString();
-
+					// The combo first: its handler converts the text it finds to the new format.
 					RefreshComboBox();
+					txtQuickSend.Text = mData.GetViewString();
 				}
 			}
 		}
