@@ -253,7 +253,7 @@ namespace CommOp.Controls
             int singleSelectId = HelpFunction.GetSingleSelectId(this.sendDataList);
             if ((singleSelectId != -1) && (singleSelectId < this.mDataListView.DataList.GetItemCount()))
             {
-                if (this.QuickSendCtl != null)
+                if (this.QuickSendCtl != null && this.mDataListView.DataList.GetItem(singleSelectId) is CommonData)
                 {
                     // A copy is handed over so that edits in the quick send editor leave the list
                     // item unchanged.
@@ -274,7 +274,7 @@ namespace CommOp.Controls
         private void EditItem()
         {
             int singleSelectId = HelpFunction.GetSingleSelectId(this.sendDataList);
-            if (singleSelectId != -1)
+            if ((singleSelectId != -1) && (this.mDataListView.DataList.GetItem(singleSelectId) is CommonData))
             {
                 CommOp.Data.CommonData data = (CommOp.Data.CommonData) this.mDataListView.DataList.GetItem(singleSelectId);
                 CommOp.Controls.frmDataEditor editor = new CommOp.Controls.frmDataEditor(data, base.mConfig);
@@ -847,7 +847,7 @@ namespace CommOp.Controls
             {
                 this.mTimeForNextItem = DateTime.Now;
                 BaseData data = this.mDataListView.DataList.GetItem(singleSelectId);
-                if (data is LinkData)
+                if (data is CommandData)
                 {
                     this.mTimeForNextItem = DateTime.Now.AddMilliseconds((double) this.GetIntervalInMilliseconds());
                 }
@@ -857,7 +857,7 @@ namespace CommOp.Controls
                     if ((current.Format != emViewFormat.WaitPeriod) && (current.Format != emViewFormat.WaitTime))
                     {
                         BaseData nextData = this.GetNextItem(singleSelectId);
-                        if (nextData is LinkData)
+                        if (nextData is CommandData)
                         {
                             this.mTimeForNextItem = DateTime.Now.AddMilliseconds((double) this.GetIntervalInMilliseconds());
                         }
