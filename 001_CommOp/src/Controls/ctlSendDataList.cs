@@ -919,10 +919,11 @@ namespace CommOp.Controls
             if (this.IsSendEnable)
             {
                 int singleSelectId = HelpFunction.GetSingleSelectId(this.sendDataList);
-                // At the last item without Loop, the run is stopped before the time check.
+                // At the last item without Loop, the run is stopped; that tick sends nothing more.
                 if ((singleSelectId == (this.sendDataList.Items.Count - 1)) && !this.chkLoop.Checked)
                 {
                     this.ToggleTime();
+                    return;
                 }
                 if (DateTime.Now >= this.mTimeForNextItem)
                 {
