@@ -257,5 +257,38 @@ namespace CommOp.Tests
             Assert.Equal(3, config.SendDataList.GetItemCount());
             Assert.Empty(mErrors);
         }
+
+        [Fact]
+        public void EditItemChangesTheItemThroughTheDataEditor()
+        {
+            CommonData item = Item("AB");
+            ctlSendDataList ctl = Create(new TcpClientData(), item);
+            string converted = null;
+            bool openAfterBadInput = false;
+            mDialogs.Enqueue(new KeyValuePair<Type, Action<Form>>(typeof(frmDataEditor), form =>
+            {
+                F<ComboBox>(form, "cmbFormat").SelectedIndex = (int)emViewFormat.Hex;
+                TextBox content = F<TextBox>(form, "txtContent");
+                converted = content.Text;
+                content.Text = "41 4G";
+                Click(form, "btnOK");
+                openAfterBadInput = form.DialogResult == DialogResult.None;
+                content.Text = "41 0D";
+                F<TextBox>(form, "txtName").Text = "renamed";
+                Click(form, "btnOK");
+            }));
+            // Edit Item on a link item opens no data editor.
+            Select(ctl, 0);
+            F<ContextMenuStrip>(ctl, "listPopMenu").Items["popEditItem"].PerformClick();
+            Select(ctl, 1);
+            F<ContextMenuStrip>(ctl, "listPopMenu").Items["popEditItem"].PerformClick();
+            Assert.Equal("41 42", converted);
+            Assert.True(openAfterBadInput);
+            Assert.Same(item, ctl.Config.SendDataList.GetItem(1));
+            Assert.Equal(emViewFormat.Hex, item.Format);
+            Assert.Equal(new byte[] { 0x41, 0x0D }, item.Content);
+            Assert.Equal("renamed", List(ctl).Items[1].Text);
+            Assert.Empty(mErrors);
+        }
     }
 }
