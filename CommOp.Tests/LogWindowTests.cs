@@ -9,6 +9,7 @@ using Xunit;
 
 namespace CommOp.Tests
 {
+    [Collection("WinForms")]
     public class LogWindowTests : IDisposable
     {
         private readonly Form mHost = new Form();

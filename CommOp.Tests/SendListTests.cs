@@ -11,6 +11,7 @@ using Xunit;
 
 namespace CommOp.Tests
 {
+    [Collection("WinForms")]
     public class SendListTests : IDisposable
     {
         private readonly Form mHost = new Form();
