@@ -55,11 +55,20 @@ namespace CommOp.Controls
         public void StartLogging()
         {
             LogFileOptions options = mConfig.LogFile;
-            Directory.CreateDirectory(options.LogFolder);
             string name = options.LogFileName;
             if (options.LogToNewFile)
                 name = Path.GetFileNameWithoutExtension(name) + DateTime.Now.ToString("_yyyyMMdd_HHmmss") + Path.GetExtension(name);
-            mLogFilePath = Path.Combine(options.LogFolder, name);
+            try
+            {
+                Directory.CreateDirectory(options.LogFolder);
+                mLogFilePath = Path.Combine(options.LogFolder, name);
+            }
+            catch (Exception ex)
+            {
+                // A folder that cannot be made leaves logging off and says why in the log.
+                mLogFilePath = null;
+                OnMessage(this, new MessageArgs("Log file: " + ex.Message));
+            }
         }
 
         public void StopLogging()
