@@ -5,6 +5,9 @@ using CommOp.Data;
 using CommOp.Parser;
 using Xunit;
 
+// The forms tests share the display and the parser's static counters: run one test at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace CommOp.Tests
 {
     public class DataTests
@@ -75,6 +78,9 @@ namespace CommOp.Tests
             Assert.Equal("10 ++ 255", Element.GetDecString("0A ++ FF"));
             Assert.Equal("0A -- FF", Element.GetHexString("10 -- 255"));
             Assert.Throws<FormatException>(() => element.Parse("0A +", true));
+            IncreaseOperator.From = 0; IncreaseOperator.To = 255; IncreaseOperator.Step = 1;
+            DecreaseOperator.From = 255; DecreaseOperator.To = 0; DecreaseOperator.Step = 1;
+            element.Reset();
         }
 
         [Fact]
