@@ -119,6 +119,12 @@ namespace CommOp.Tests
                 client.WriteOOBData(0x21);
                 client.Write(Text("after"));
                 Assert.Equal(new byte[] { 0x21 }, serverProbe.WaitData(e => e.DataSourceDescription == "Out Of Band").Data);
+                // The out-of-band receives woken by normal data must not end the link.
+                server.Write(Text("more"));
+                clientProbe.WaitData(e => AsText(e) == "more");
+                client.Write(Text("again"));
+                serverProbe.WaitData(e => AsText(e) == "again");
+                Assert.True(client.IsConnected && server.IsConnected);
 
                 client.Close();
                 Assert.True(WaitFor(() => server.LinkStatus == LinkStatus.Listening));

@@ -51,7 +51,7 @@ namespace CommOp.Communicate
 			}
 			else
 			{
-				sendStrem = new NetworkStream(mClientSocket);
+				sendStrem = mNetworkStream;
 			}
 
 			if (HasPacingBetweenBytes)
@@ -147,6 +147,9 @@ namespace CommOp.Communicate
 					if (mClientSocket.Connected)
 					{
 						LinkStatus status	= mClientSocket.Connected ? LinkStatus.Connected : LinkStatus.Disconnected;
+						// Made while the socket reads as connected: a NetworkStream cannot be made
+						// once a failed receive has cleared Socket.Connected.
+						mNetworkStream		= new NetworkStream(mClientSocket);
 						ChangeLinkStatus(status);
 
 						if (mClientSocket.Connected)
@@ -214,7 +217,9 @@ namespace CommOp.Communicate
 				bool ret			= false;
 				if (mClientSocket != null)
 				{
-					ret				= mClientSocket.Connected;
+					// Socket.Connected turns false after any failed receive, which an out-of-band
+					// receive with no urgent data is, so the reported status is used.
+					ret				= LinkStatus == LinkStatus.Connected;
 				}
 				return ret;
 			}
@@ -348,8 +353,13 @@ namespace CommOp.Communicate
 			catch(ObjectDisposedException )
 			{
 			}
-			catch (SocketException )
+			catch (SocketException se)
 			{
+				// 10022: the receive also ends, with no urgent byte, when normal data is waiting.
+				if (se.ErrorCode == 10022)
+				{
+					WaitForDataOOB();
+				}
 			}
 			catch 
 			{
@@ -363,7 +373,7 @@ namespace CommOp.Communicate
 		{
 			TLSTargetHost	= targetHost;
 			TLSMode			= true;
-			NetworkStream networkStream	= new NetworkStream(mClientSocket);
+			NetworkStream networkStream	= mNetworkStream;
 			// leaveInnerStreamOpen is true, so disposing the SslStream leaves the socket's stream
 			// open.
 			mSSLStream		= new SslStream(networkStream, true, new RemoteCertificateValidationCallback(
@@ -411,6 +421,7 @@ namespace CommOp.Communicate
 
 		public bool TLSMode = false;
 		private System.Net.Security.SslStream mSSLStream;
+		private NetworkStream mNetworkStream;
 		public string TLSTargetHost;
 	}
 }

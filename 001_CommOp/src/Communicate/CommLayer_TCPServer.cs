@@ -265,6 +265,11 @@ namespace CommOp.Communicate
 				if ( se.ErrorCode == 10054 )
 				{
 				}
+				else if ( se.ErrorCode == 10022 )
+				{
+					// The receive also ends, with no urgent byte, when normal data is waiting.
+					WaitForDataOOB(theSockId.m_currentSocket, theSockId.m_clientNumber);
+				}
 				else
 				{
 					MessageBox.Show( se.Message );
@@ -358,7 +363,7 @@ namespace CommOp.Communicate
 
 					if ( socket != null)
 					{
-						if (socket.Connected)
+						if (IsConnected)
 						{
 							// Pacing sends one byte per call and sleeps after each, the last
 							// included; 10 bytes at a pacing of 5 blocks the caller about 50 ms.
@@ -412,7 +417,7 @@ namespace CommOp.Communicate
 
 					if ( socket != null)
 					{
-						if (socket.Connected)
+						if (IsConnected)
 						{
 							// Sent as a single urgent byte, which the client's out-of-band receive
 							// picks up.
