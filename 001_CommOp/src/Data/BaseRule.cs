@@ -2,6 +2,7 @@ using System;
 
 namespace CommOp.Data
 {
+	[Serializable]
 	public abstract class BaseRule : BaseData
 	{ 
 		public string Name
