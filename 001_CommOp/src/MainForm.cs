@@ -19,6 +19,7 @@ namespace CommOp
         private CommLayerBase mLayer;
         private readonly BaseList mReceivedList = new BaseList();
         private HttpListener mWebListener;
+        private AutoSendEngine mAutoSend;
 
         internal ctlStandardLogWindow LogWindow = new ctlStandardLogWindow();
         internal ctlQuickSendList QuickSendList = new ctlQuickSendList();
@@ -47,6 +48,8 @@ namespace CommOp
             SendDataList.SendClicked += (sender, e) => SendData(e.Data);
             SendDataList.OnOpenPort = OpenLink;
             SendDataList.OnCommandItem = RunCommand;
+            mAutoSend = new AutoSendEngine(mConfig, data => OnUiThread(() => SendData(new CommonData { Name = "Auto Send", Format = emViewFormat.Hex, Content = data })));
+            mAutoSend.Message += (sender, e) => OnUiThread(() => LogWindow.OnMessage(sender, e));
             if (mConfig.LogFile.LogAutomatically)
                 StartLogging();
             StartWebInterface();
@@ -126,6 +129,7 @@ namespace CommOp
         {
             mReceivedList.AppendItem(new ReceivedData(e.Data, e.DataSourceDescription));
             LogWindow.OnDataReceived(e);
+            mAutoSend.OnDataReceived(e.Data);
         }
 
         private void Layer_LinkStatusChanged(object sender, LinkStatusChangeEventArgs e)
@@ -322,6 +326,14 @@ namespace CommOp
             dlg.ShowDialog(this);
         }
 
+        private void menuAutoSendPause_Click(object sender, EventArgs e)
+        {
+            if (mAutoSend.IsPaused)
+                mAutoSend.Resume();
+            else
+                mAutoSend.Pause();
+        }
+
         #endregion
 
         #region Web interface
@@ -382,6 +394,7 @@ namespace CommOp
         protected override void OnFormClosing(FormClosingEventArgs e)
         {
             base.OnFormClosing(e);
+            mAutoSend.Stop();
             CloseLink();
             StopWebInterface();
             LogWindow.StopLogging();
@@ -455,6 +468,11 @@ namespace CommOp
             menuLogStop = Item("S&top Logging", (s, e) => StopLogging());
             menuLogStop.Enabled = false;
             menu.Items.Add(new ToolStripMenuItem("L&og", null, menuLogStart, menuLogStop));
+            menu.Items.Add(new ToolStripMenuItem("&Auto Send", null,
+                Item("&Rules...", (s, e) => new frmAutoSend(mConfig).ShowDialog(this)),
+                Item("&Start", (s, e) => mAutoSend.Start()),
+                Item("&Pause / Resume", menuAutoSendPause_Click),
+                Item("S&top", (s, e) => mAutoSend.Stop())));
             menu.Items.Add(new ToolStripMenuItem("O&ptions", null,
                 Item("&Options...", menuOptions_Click),
                 Item("&ASCII Symbols...", menuAsciiSymbols_Click)));
