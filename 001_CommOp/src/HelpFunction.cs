@@ -24,7 +24,7 @@ namespace CommOp
 
         public static string GetCurrentPath()
         {
-            return Application.StartupPath;
+            return Path.GetDirectoryName(typeof(HelpFunction).Assembly.Location);
         }
 
         public static string GetHelpPath()

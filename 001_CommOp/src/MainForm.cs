@@ -433,8 +433,8 @@ namespace CommOp
         private void InitializeComponent()
         {
             Text = ProductInfo.ApplicationName;
-            Width = 1000;
-            Height = 720;
+            Width = 1280;
+            Height = 760;
 
             MenuStrip menu = new MenuStrip();
             menu.Items.Add(new ToolStripMenuItem("&Link", null,
@@ -479,8 +479,8 @@ namespace CommOp
             menu.Items.Add(new ToolStripMenuItem("&Help", null,
                 Item("&About...", (s, e) => new AboutDialog().ShowDialog(this))));
 
-            SplitContainer split = new SplitContainer { Dock = DockStyle.Fill, Orientation = Orientation.Horizontal, SplitterDistance = 300 };
-            SplitContainer bottom = new SplitContainer { Dock = DockStyle.Fill, SplitterDistance = 480 };
+            SplitContainer split = new SplitContainer { Dock = DockStyle.Fill, Orientation = Orientation.Horizontal };
+            SplitContainer bottom = new SplitContainer { Dock = DockStyle.Fill };
             LogWindow.Dock = DockStyle.Fill;
             QuickSendList.Dock = DockStyle.Fill;
             SendDataList.Dock = DockStyle.Fill;
@@ -488,6 +488,7 @@ namespace CommOp
             bottom.Panel1.Controls.Add(QuickSendList);
             bottom.Panel2.Controls.Add(SendDataList);
             split.Panel2.Controls.Add(bottom);
+            Load += (s, e) => { split.SplitterDistance = 380; bottom.SplitterDistance = 830; };
 
             StatusStrip status = new StatusStrip();
             status.Items.Add(lbLink);

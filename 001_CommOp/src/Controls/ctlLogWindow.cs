@@ -82,6 +82,26 @@ namespace CommOp.Controls
                 File.AppendAllText(mLogFilePath, text);
         }
 
+        /// <summary>
+        /// The data in the view format; in Text each code 0..127 shows as its ASCII symbol says:
+        /// its symbol string, nothing, or the character.
+        /// </summary>
+        protected string GetViewString(byte[] data)
+        {
+            if (mConfig.ViewStatus.ViewFormat != emViewFormat.Text)
+                return CommonData.GetViewString(data, mConfig.ViewStatus.ViewFormat);
+            System.Text.StringBuilder sb = new System.Text.StringBuilder();
+            foreach (byte b in data)
+            {
+                AsciiSymbol symbol = b < mConfig.AsciiSymbols.Length ? mConfig.AsciiSymbols[b].Symbol : null;
+                if (symbol == null || !symbol.UseSymbol)
+                    sb.Append(CommonData.GetViewString(new byte[] { b }, emViewFormat.Text));
+                else if (!symbol.ShowNothing)
+                    sb.Append(symbol.Symbol);
+            }
+            return sb.ToString();
+        }
+
         protected void ScrollToEndOfTextBox(RichTextBox textBox)
         {
             textBox.SelectionStart = textBox.TextLength;

@@ -377,7 +377,7 @@ namespace CommOp.Controls
                             int startIndex = CRFrontPosition - this.CRBuffer.Length + 1;
                             byte[] showBuffer = new byte[startIndex];
                             Array.Copy(data, showBuffer, startIndex);
-                            string tempText = CommonData.GetViewString(showBuffer, this.mConfig.ViewStatus.ViewFormat);
+                            string tempText = this.GetViewString(showBuffer);
                             sb.AppendLine(tempText);
                             this.CRBuffer = null;
                             showData = new byte[data.Length - startIndex];
@@ -389,7 +389,7 @@ namespace CommOp.Controls
             }
             if (this.CRBuffer != null)
             {
-                string bufferText = CommonData.GetViewString(data, this.mConfig.ViewStatus.ViewFormat);
+                string bufferText = this.GetViewString(data);
                 sb.Append(bufferText);
                 return sb.ToString();
             }
@@ -421,7 +421,7 @@ namespace CommOp.Controls
                         int showDataLength = CRFrontPosition - lastNoCRPosition;
                         byte[] showBuffer = new byte[showDataLength];
                         Array.Copy(showData, lastNoCRPosition + 1, showBuffer, 0, showDataLength);
-                        string tempText = CommonData.GetViewString(showBuffer, this.mConfig.ViewStatus.ViewFormat);
+                        string tempText = this.GetViewString(showBuffer);
                         sb.AppendLine(tempText);
                         lastNoCRPosition = CRFrontPosition;
                     }
@@ -432,7 +432,7 @@ namespace CommOp.Controls
             {
                 this.CRBuffer = new byte[(showData.Length - 1) - lastNoCRPosition];
                 Array.Copy(showData, lastNoCRPosition + 1, this.CRBuffer, 0, this.CRBuffer.Length);
-                string bufferText = CommonData.GetViewString(CRBuffer, this.mConfig.ViewStatus.ViewFormat);
+                string bufferText = this.GetViewString(CRBuffer);
                 sb.Append(bufferText);
             }
 
@@ -444,7 +444,7 @@ namespace CommOp.Controls
             LogWindowOptions lwOption = this.mConfig.LogWindowOptions;
             if (lwOption.ViewMode == LogWindowOptions.emViewMode.RawMode)
             {
-                return CommonData.GetViewString(e.Data, this.mConfig.ViewStatus.ViewFormat);
+                return this.GetViewString(e.Data);
             }
             DateTime cTime = DateTime.Now;
             TimeSpan span = cTime - this.mLastRecTime;
@@ -470,7 +470,7 @@ namespace CommOp.Controls
             }
             else
             {
-                string viewString = CommonData.GetViewString(e.Data, this.mConfig.ViewStatus.ViewFormat);
+                string viewString = this.GetViewString(e.Data);
                 sb.Append(viewString);
             }
             this.mIsSendUpdate = false;
@@ -485,7 +485,7 @@ namespace CommOp.Controls
             LogWindowOptions lwOption = this.mConfig.LogWindowOptions;
             if (lwOption.ViewMode == LogWindowOptions.emViewMode.RawMode)
             {
-                return CommonData.GetViewString(data, this.mConfig.ViewStatus.ViewFormat);
+                return this.GetViewString(data);
             }
             StringBuilder sb = new StringBuilder();
             if (!this.mIsNewLine)
@@ -498,7 +498,7 @@ namespace CommOp.Controls
                 sTime = DateTime.Now.ToString(this.mConfig.Options.TimeFormat);
                 sb.Append("(" + sTime + ") ");
             }
-            sTime = CommonData.GetViewString(data, this.mConfig.ViewStatus.ViewFormat);
+            sTime = this.GetViewString(data);
             sb.AppendLine(sTime);
             this.mIsNewLine = true;
             this.mIsSendUpdate = true;

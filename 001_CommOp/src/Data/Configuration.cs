@@ -46,7 +46,7 @@ namespace CommOp.Data
         public enum emViewMode { RawMode, LineMode }
 
         public emViewMode ViewMode = emViewMode.LineMode;
-        public bool LineBreakOnTimeout = false;
+        public bool LineBreakOnTimeout = true;
         public int TimeOutForLineBreak = 500;
         public bool LineBreakOnCarriageReturn = true;
         public Color ColorForSentText = Color.Blue;
