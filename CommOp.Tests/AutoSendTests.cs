@@ -17,18 +17,15 @@ namespace CommOp.Tests
     {
         /// <summary>
         /// The engine on a TCP server layer, fed by its DataReceived as MainForm feeds it; a TCP
-        /// client is the peer that sends triggers and records what comes back. These are the
-        /// CommOp copies of the layers: under Mono the CommOp.Communicate ones stop sending once
-        /// a second chunk has come in (their pending out-of-band receive fails and the socket
-        /// then reports Connected false).
+        /// client is the peer that sends triggers and records what comes back.
         /// </summary>
         class Loopback : IDisposable
         {
             public readonly Configuration Config = new Configuration();
             public readonly AutoSendEngine Engine;
             public readonly List<string> Messages = new List<string>();
-            readonly CommOp.CommLayer_TCPServer mServer = new CommOp.CommLayer_TCPServer();
-            readonly CommOp.CommLayer_TCPClient mClient = new CommOp.CommLayer_TCPClient();
+            readonly CommOp.Communicate.CommLayer_TCPServer mServer = new CommOp.Communicate.CommLayer_TCPServer();
+            readonly CommOp.Communicate.CommLayer_TCPClient mClient = new CommOp.Communicate.CommLayer_TCPClient();
             readonly List<KeyValuePair<long, byte[]>> mChunks = new List<KeyValuePair<long, byte[]>>();
             readonly Stopwatch mWatch = Stopwatch.StartNew();
 
