@@ -19,6 +19,7 @@ namespace CommOp
 		private Timer mTimer;
 		private bool mRunning;
 		private bool mPaused;
+		private int mLoopBusy;
 
 		/// <summary>
 		/// A rule that failed (a missing program, a bad DLL, output that is no hex) tells here.
@@ -48,7 +49,7 @@ namespace CommOp
 			mPaused = false;
 			Raise(EventType.Start, null);
 			int interval = Math.Max(1, mConfig.Options.AutoSendInterval);
-			mTimer = new Timer(delegate { if (mRunning && !mPaused) Raise(EventType.Loop, null); }, null, interval, interval);
+			mTimer = new Timer(delegate { OnLoop(); }, null, interval, interval);
 		}
 
 		public void Pause()
@@ -81,10 +82,32 @@ namespace CommOp
 				Raise(EventType.DataReceived, data);
 		}
 
+		/// <summary>
+		/// A tick that comes while the last Loop still runs is skipped, so slow rules do not pile
+		/// up Loop events.
+		/// </summary>
+		private void OnLoop()
+		{
+			if (Interlocked.CompareExchange(ref mLoopBusy, 1, 0) != 0)
+				return;
+			try
+			{
+				Raise(EventType.Loop, null);
+			}
+			finally
+			{
+				mLoopBusy = 0;
+			}
+		}
+
 		private void Raise(EventType eventType, byte[] data)
 		{
 			lock (mLock)
 			{
+				// Checked again here: an event that waited for the lock may come after Pause or Stop.
+				bool paused = mPaused && (eventType == EventType.Loop || eventType == EventType.DataReceived);
+				if (!mRunning || paused)
+					return;
 				AutoSendMessage msg = new AutoSendMessage(eventType, data);
 				for (int i = 0; i < mConfig.AutoSendRules.GetItemCount(); i++)
 				{
