@@ -70,10 +70,12 @@ namespace CommOp
 
 		public void Stop()
 		{
-			mRunning = false;
 			if (mTimer != null)
 				mTimer.Dispose();
 			mTimer = null;
+			// Waits for an event being handled, so no rule runs once Stop returns.
+			lock (mLock)
+				mRunning = false;
 		}
 
 		public void OnDataReceived(byte[] data)
