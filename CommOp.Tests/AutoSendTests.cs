@@ -101,7 +101,7 @@ namespace CommOp.Tests
 
         static string Sample(string file)
         {
-            return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, file);
+            return Path.Combine(Path.GetDirectoryName(typeof(AutoSendTests).Assembly.Location), file);
         }
 
         [Fact]

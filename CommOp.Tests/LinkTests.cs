@@ -80,7 +80,7 @@ namespace CommOp.Tests
         {
             Assert.True((Environment.GetEnvironmentVariable("LD_PRELOAD") ?? "").Contains("libptyioctl"),
                 "serial tests need LD_PRELOAD=stubs/libptyioctl.so (see README)");
-            string dir = AppDomain.CurrentDomain.BaseDirectory;
+            string dir = Path.GetDirectoryName(typeof(LinkTests).Assembly.Location);
             while (!File.Exists(Path.Combine(dir, "stubs", "serial_device.py")))
                 dir = Path.GetDirectoryName(dir.TrimEnd('/'));
             ProcessStartInfo info = new ProcessStartInfo("python3", Path.Combine(dir, "stubs", "serial_device.py") + " " + mode)
