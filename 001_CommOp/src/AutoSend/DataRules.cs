@@ -100,8 +100,6 @@ namespace CommOp
 					MessageBox.Show(ex.Message, "Single Data Rule");
 					return null;
 				}
-				rule.Name = editor.RuleName;
-				rule.Comments = editor.Comment;
 			}
 			return rule;
 		}
@@ -183,8 +181,6 @@ namespace CommOp
 					MessageBox.Show(ex.Message, "Group Data Rule");
 					return null;
 				}
-				rule.Name = editor.RuleName;
-				rule.Comments = editor.Comment;
 			}
 			return rule;
 		}
@@ -226,8 +222,6 @@ namespace CommOp
 			{
 				if (!editor.Run(rule))
 					return null;
-				rule.Name = editor.RuleName;
-				rule.Comments = editor.Comment;
 			}
 			return rule;
 		}

@@ -72,8 +72,6 @@ namespace CommOp
 				if (path.Text != rule.DllPath)
 					rule.mPlugin = null;
 				rule.DllPath = path.Text;
-				rule.Name = editor.RuleName;
-				rule.Comments = editor.Comment;
 			}
 			return rule;
 		}
@@ -124,8 +122,6 @@ namespace CommOp
 				if (!editor.Run(rule))
 					return null;
 				rule.Path = path.Text;
-				rule.Name = editor.RuleName;
-				rule.Comments = editor.Comment;
 			}
 			return rule;
 		}
@@ -161,6 +157,11 @@ namespace CommOp
 		{
 			return Title + " " + Path;
 		}
+
+		public override string[] GetItemStrings()
+		{
+			return RuleFactory.GetItemStrings(this, Title);
+		}
 	}
 
 	[Serializable]
@@ -172,11 +173,6 @@ namespace CommOp
 		protected override ProcessStartInfo GetStartInfo()
 		{
 			return new ProcessStartInfo(Path);
-		}
-
-		public override string[] GetItemStrings()
-		{
-			return RuleFactory.GetItemStrings(this, Title);
 		}
 	}
 
@@ -194,11 +190,6 @@ namespace CommOp
 		protected override ProcessStartInfo GetStartInfo()
 		{
 			return new ProcessStartInfo(GetInterpreter(Options ?? new Options()), "\"" + Path + "\"");
-		}
-
-		public override string[] GetItemStrings()
-		{
-			return RuleFactory.GetItemStrings(this, Title);
 		}
 	}
 

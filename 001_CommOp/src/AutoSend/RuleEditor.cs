@@ -29,9 +29,6 @@ namespace CommOp
 			txtName = AddTextBox("Name", rule.Name, false);
 		}
 
-		public string RuleName { get { return txtName.Text; } }
-		public string Comment { get { return txtComment.Text; } }
-
 		private Label AddLabel(string text)
 		{
 			Label label = new Label();
@@ -132,7 +129,8 @@ namespace CommOp
 		}
 
 		/// <summary>
-		/// Adds Comment, OK and Cancel, then shows the editor; true on OK.
+		/// Adds Comment, OK and Cancel, then shows the editor; on OK the rule takes the name and
+		/// comment, and true comes back.
 		/// </summary>
 		public bool Run(BaseRule rule)
 		{
@@ -150,7 +148,11 @@ namespace CommOp
 			AcceptButton = btnOK;
 			CancelButton = btnCancel;
 			ClientSize = new Size(420, mTop + 35);
-			return ShowDialog() == DialogResult.OK;
+			if (ShowDialog() != DialogResult.OK)
+				return false;
+			rule.Name = txtName.Text;
+			rule.Comments = txtComment.Text;
+			return true;
 		}
 
 		public static byte[] ReadData(TextBox box, ComboBox format)
