@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Threading;
 using System.Windows.Forms;
@@ -33,13 +31,10 @@ namespace CommOp.Tests
             {
                 foreach (BaseRule rule in rules)
                     Config.AutoSendRules.AppendItem(rule);
-                TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
-                listener.Start();
-                int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-                listener.Stop();
+                int port = LinkTests.FreePort();
                 mServer.OpenWithPara(new TcpServerData { Port = port });
                 mClient.OpenWithPara(new TcpClientData { Ip = "127.0.0.1", Port = port });
-                Assert.True(WaitFor(() => mClient.IsConnected && mServer.IsConnected));
+                Assert.True(LinkTests.WaitFor(() => mClient.IsConnected && mServer.IsConnected));
                 Engine = new AutoSendEngine(Config, mServer);
                 Engine.Message += (s, e) => { lock (Messages) Messages.Add(e.Message); };
                 mServer.DataReceived += (s, e) => Engine.OnDataReceived(e.Data);
@@ -60,7 +55,7 @@ namespace CommOp.Tests
 
             public void Expect(string text)
             {
-                Assert.True(WaitFor(() => Received == text), "received \"" + Received + "\", messages: " + string.Join("; ", Messages));
+                Assert.True(LinkTests.WaitFor(() => Received == text), "received \"" + Received + "\", messages: " + string.Join("; ", Messages));
             }
 
             public void Dispose()
@@ -69,18 +64,6 @@ namespace CommOp.Tests
                 mClient.Close();
                 mServer.Close();
             }
-        }
-
-        static bool WaitFor(Func<bool> condition, int ms = 5000)
-        {
-            Stopwatch watch = Stopwatch.StartNew();
-            while (!condition())
-            {
-                if (watch.ElapsedMilliseconds > ms)
-                    return false;
-                Thread.Sleep(10);
-            }
-            return true;
         }
 
         static byte[] Bytes(string text)
@@ -190,7 +173,7 @@ namespace CommOp.Tests
                 {
                     link.Config.Options.AutoSendInterval = 100;
                     link.Engine.Start();
-                    Assert.True(WaitFor(() => link.Received.StartsWith("L")), string.Join("; ", link.Messages));
+                    Assert.True(LinkTests.WaitFor(() => link.Received.StartsWith("L")), string.Join("; ", link.Messages));
                     link.Engine.Pause();
                     link.Send("ab");
                     Thread.Sleep(300);
@@ -199,7 +182,7 @@ namespace CommOp.Tests
                     Assert.Equal("", link.Received);
                     link.Engine.Resume();
                     link.Send("ab");
-                    Assert.True(WaitFor(() => link.Received.Contains("bc")), link.Received);
+                    Assert.True(LinkTests.WaitFor(() => link.Received.Contains("bc")), link.Received);
                 }
             }
             finally

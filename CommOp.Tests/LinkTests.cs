@@ -42,7 +42,7 @@ namespace CommOp.Tests
             }
         }
 
-        static bool WaitFor(Func<bool> condition, int ms = 5000)
+        internal static bool WaitFor(Func<bool> condition, int ms = 5000)
         {
             Stopwatch watch = Stopwatch.StartNew();
             while (!condition())
@@ -54,7 +54,7 @@ namespace CommOp.Tests
             return true;
         }
 
-        static int FreePort()
+        internal static int FreePort()
         {
             TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();

@@ -52,15 +52,6 @@ namespace CommOp.Tests
             return condition();
         }
 
-        static int FreePort()
-        {
-            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            return port;
-        }
-
         MainForm Open()
         {
             mForm = new MainForm();
@@ -94,7 +85,7 @@ namespace CommOp.Tests
         public void TcpServerLinkSendsFromThePanelAndLogsAndListsWhatComes()
         {
             Open();
-            using (TcpClient peer = ConnectPeer(FreePort()))
+            using (TcpClient peer = ConnectPeer(LinkTests.FreePort()))
             {
                 SendFromStandardPanel("hello");
                 byte[] buffer = new byte[64];
@@ -123,7 +114,7 @@ namespace CommOp.Tests
         public void SendListLinkItemOpensItsLink()
         {
             Open();
-            int port = FreePort();
+            int port = LinkTests.FreePort();
             mForm.AddToSendDataList(new CommonData());
             mForm.SendDataList.GetCurrentList().ReplaceItem(0, new TcpServerData { Port = port });
             mForm.SendDataList.RefreshListArea();
@@ -168,7 +159,7 @@ namespace CommOp.Tests
         public void WebInterfaceServesTheLogText()
         {
             Configuration config = new Configuration();
-            config.WebInterfaceOption.Port = FreePort();
+            config.WebInterfaceOption.Port = LinkTests.FreePort();
             config.Save(Configuration.GetConfigPath());
             Open();
             mForm.LogWindow.OnMessage(this, new MessageArgs("web <marker>"));
