@@ -138,6 +138,51 @@ namespace CommOp.Tests
         }
 
         [Fact]
+        public void TcpServerOutlivesClientsThatLeaveAndServesTheNext()
+        {
+            int port = FreePort();
+            var server = new CommOp.Communicate.CommLayer_TCPServer();
+            Probe probe = new Probe(server);
+            TcpClient first = null;
+            // The first client leaves while the server still reports it connected.
+            server.LinkStatusChanged += (s, e) =>
+            {
+                if (e.Status == LinkStatus.Connected && first != null)
+                {
+                    first.Close();
+                    WaitFor(() => server.LinkStatus == LinkStatus.Listening, 2000);
+                    first = null;
+                }
+            };
+            server.OpenWithPara(new TcpServerData { Port = port });
+            try
+            {
+                first = new TcpClient();
+                first.Connect("127.0.0.1", port);
+                Assert.True(WaitFor(() => first == null));
+                Thread.Sleep(100);
+                Assert.Equal(LinkStatus.Listening, server.LinkStatus);
+                using (TcpClient peer = new TcpClient("127.0.0.1", port))
+                {
+                    peer.GetStream().Write(new byte[] { 0x43, 0x31 }, 0, 2);
+                    probe.WaitData(e => AsText(e) == "C1");
+                    server.Write(Text("back"));
+                    peer.GetStream().Read(new byte[4], 0, 4);
+                }
+                Assert.True(WaitFor(() => server.LinkStatus == LinkStatus.Listening));
+                // The out-of-band receive that a leaving client wakes is posted again on the socket
+                // that the disconnect has just closed; on a worker thread a throw ends the program.
+                Socket closed = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+                closed.Close();
+                server.WaitForDataOOB(closed, 1);
+            }
+            finally
+            {
+                server.Close();
+            }
+        }
+
+        [Fact]
         public void TcpClientFallsBackToPlainWhenCertificateFails()
         {
             // Self-signed for CN=localhost (openssl, 100 years), so validation fails.

@@ -325,6 +325,10 @@ namespace CommOp.Communicate
 			catch (SocketException )
 			{
 			}
+			catch (ObjectDisposedException )
+			{
+				// The server left and the socket was closed.
+			}
 
 		}
 

@@ -108,6 +108,10 @@ namespace CommOp.Communicate
 				// If the listener was closed while this accept was pending, EndAccept throws
 				// ObjectDisposedException, which is logged below.
 				System.Net.Sockets.Socket workerSocket = mMainSocket.EndAccept(asyn);
+				// Since only one client is accepted at any one time, waiting for incoming
+				// connections is not needed. Closed before the receives start, so that a client
+				// leaving at once cannot have a new listener made first and closed here.
+				mMainSocket.Close();
 				// The counter is never reset, so client numbers keep rising across reconnects.
 				Interlocked.Increment(ref mClientCount);
 
@@ -120,10 +124,6 @@ namespace CommOp.Communicate
 				WaitForDataOOB( workerSocket, mClientCount );
 
 				ChangeLinkStatus( LinkStatus.Connected );
-
-				// Since only one client is accepted at any one time, waiting for incoming
-				// connections is not needed.
-				mMainSocket.Close();
 
 			}
 			catch (ObjectDisposedException objDisp)
@@ -220,6 +220,10 @@ namespace CommOp.Communicate
 				SocketPacket theSocPkt = new SocketPacket (soc, clientNumber);
 				soc.BeginReceive (theSocPkt.dataBuffer, 0, theSocPkt.dataBuffer.Length,
 					SocketFlags.OutOfBand, mWorkerCallBackOOB, theSocPkt);
+			}
+			catch (ObjectDisposedException)
+			{
+				// The client left and the socket was closed: there is nothing to wait for.
 			}
 			catch(SocketException se)
 			{
