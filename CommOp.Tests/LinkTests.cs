@@ -76,7 +76,7 @@ namespace CommOp.Tests
         /// <summary>
         /// Starts stubs/serial_device.py in a mode; returns the process and the pty path.
         /// </summary>
-        static Process StartDevice(string mode, out string path)
+        internal static Process StartDevice(string mode, out string path)
         {
             Assert.True((Environment.GetEnvironmentVariable("LD_PRELOAD") ?? "").Contains("libptyioctl"),
                 "serial tests need LD_PRELOAD=stubs/libptyioctl.so (see README)");
@@ -182,10 +182,12 @@ namespace CommOp.Tests
             }
         }
 
-        [Fact]
-        public void TcpClientFallsBackToPlainWhenCertificateFails()
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void TcpClientSwitchesToTlsOrFallsBackToPlainWhenCertificateFails(bool trusted)
         {
-            // Self-signed for CN=localhost (openssl, 100 years), so validation fails.
+            // Self-signed for CN=localhost (openssl, 100 years): validation fails unless it is trusted.
             X509Certificate2 certificate = new X509Certificate2(Convert.FromBase64String(
                 "MIIJSQIBAzCCCQ8GCSqGSIb3DQEHAaCCCQAEggj8MIII+DCCA68GCSqGSIb3DQEHBqCCA6AwggOcAgEAMIIDlQYJKoZIhvcNAQcB" +
                 "MBwGCiqGSIb3DQEMAQMwDgQIQe7A489yxHACAggAgIIDaDYVhJO77yDLSBqfJF0r7N+RGlmbkWdekqO+gK621T2sGAebcsIseejI" +
@@ -219,17 +221,30 @@ namespace CommOp.Tests
                 "AOoamWiQ9evyg7ER5Av+3j+hEmNEEWk4Rp5zHHDBNF+vCRVMAUYK2kUFKR0FmwgDY6BGjnKV00gqQ9Px3d5pcOl+SBZI6ezFOq2j" +
                 "Hfm1/92mzjyPGX5JIdaM039wmm+VVmkROy8Y2RUAku8rJoowjASiVDUxJTAjBgkqhkiG9w0BCRUxFgQUhrwSiG9fXiskPu3os1cs" +
                 "xl/9SeYwMTAhMAkGBSsOAwIaBQAEFD5d/04I/p78lAzKk/RArXV3Du7kBAgWxL27Od2TUwICCAA="), "");
+            // Mono's TLS takes the user's trusted roots from its new-format store.
+            Mono.Security.X509.X509Store root = Mono.Security.X509.X509StoreManager.NewCurrentUser.TrustedRoot;
+            Mono.Security.X509.X509Certificate authority = new Mono.Security.X509.X509Certificate(certificate.RawData);
+            if (trusted)
+                root.Import(authority);
             TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
-            Task.Run(() =>
+            // The server goes on in TLS when the handshake passes, else on the plain stream.
+            Task<string> server = Task.Run(() =>
             {
                 using (TcpClient peer = listener.AcceptTcpClient())
-                using (SslStream ssl = new SslStream(peer.GetStream()))
+                using (SslStream ssl = new SslStream(peer.GetStream(), true))
                 {
-                    try { ssl.AuthenticateAsServer(certificate); } catch (Exception) { }
+                    Stream stream = ssl;
+                    // A client that refuses the certificate sends nothing more of the handshake.
+                    peer.ReceiveTimeout = trusted ? 0 : 1000;
+                    try { ssl.AuthenticateAsServer(certificate); } catch (Exception) { stream = peer.GetStream(); }
+                    stream.Write(new byte[] { 0x6F, 0x6E, 0x65 }, 0, 3);
+                    byte[] buffer = new byte[64];
+                    return CommonData.GetViewString(buffer.Take(stream.Read(buffer, 0, 64)).ToArray(), emViewFormat.Text);
                 }
             });
             var client = new CommOp.Communicate.CommLayer_TCPClient();
+            Probe probe = new Probe(client);
             client.OpenWithPara(new TcpClientData { Ip = "127.0.0.1", Port = ((IPEndPoint)listener.LocalEndpoint).Port });
             try
             {
@@ -237,12 +252,18 @@ namespace CommOp.Tests
                 Thread tls = new Thread(() => client.SwitchToTLS("localhost"));
                 tls.Start();
                 Assert.True(tls.Join(10000), "TLS handshake hung");
-                Assert.False(client.TLSMode);
+                Assert.Equal(trusted, client.TLSMode);
+                probe.WaitData(e => AsText(e).EndsWith("one"));
+                client.Write(Text("two"));
+                Assert.True(server.Wait(5000));
+                Assert.Equal("two", server.Result);
+                Assert.True(client.IsConnected);
             }
             finally
             {
                 client.Close();
                 listener.Stop();
+                root.Remove(authority);
             }
         }
 
@@ -326,6 +347,20 @@ namespace CommOp.Tests
                 probe.Messages.Clear();
                 i2c.Write(new I2CData { Address = 0x33, Content = new byte[] { 0, 1 } });
                 Assert.Equal(new[] { "Send Data Failed" }, probe.Messages);
+                // A failed read reports its error and shows no data.
+                probe.Messages.Clear();
+                i2c.ReadData(new I2CData { Address = 0x33, IsRead = true, ReadDataLength = 2 });
+                Assert.Equal(new[] { "Read Data Error" }, probe.Messages);
+                Assert.Single(probe.Received);
+                if (type == I2CLinkData.I2CAdapterType.Robot_Electronics)
+                {
+                    // An adapter that does not answer fails the write as a NACK does.
+                    Process.Start("kill", "-STOP " + device.Id).WaitForExit();
+                    probe.Messages.Clear();
+                    i2c.Write(new I2CData { Address = 0x50, Content = new byte[] { 0x10, 1 } });
+                    Assert.Equal(new[] { "Send Data Failed" }, probe.Messages);
+                    Process.Start("kill", "-CONT " + device.Id).WaitForExit();
+                }
             }
             finally
             {

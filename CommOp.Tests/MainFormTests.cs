@@ -52,6 +52,30 @@ namespace CommOp.Tests
             return condition();
         }
 
+        /// <summary>
+        /// Runs the action and returns the text of the message box that it shows, closing the box.
+        /// </summary>
+        static string ShownMessage(Action action)
+        {
+            string shown = null;
+            Timer timer = new Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                foreach (Form form in Application.OpenForms)
+                    if (form.GetType().Name == "MessageBoxForm")
+                    {
+                        timer.Stop();
+                        shown = (string)form.GetType().GetField("msgbox_text", Any).GetValue(form);
+                        form.Close();
+                        return;
+                    }
+            };
+            timer.Start();
+            action();
+            timer.Stop();
+            return shown;
+        }
+
         MainForm Open()
         {
             mForm = new MainForm();
@@ -153,6 +177,38 @@ namespace CommOp.Tests
             Assert.Equal("0A", Config.Options.CRstring);
             Assert.Equal("kept", ((CommonData)mForm.SendDataList.GetCurrentList().GetItem(0)).Name);
             Assert.Equal("Standard", F<TabControl>(mForm.QuickSendList, "tabCtrlPage").TabPages[0].Text);
+        }
+
+        [Fact]
+        public void ScanI2CSaysWhenTheAdapterCannotScan()
+        {
+            string path;
+            using (Process device = LinkTests.StartDevice("robot", out path))
+            {
+                Open();
+                mForm.OpenLink(new I2CLinkData { AdapterType = I2CLinkData.I2CAdapterType.Robot_Electronics, ComPort = path });
+                Assert.Equal("This adapter cannot scan the I2C bus.", ShownMessage(() => Click(mForm, "menuScanI2C_Click")));
+                mForm.CloseLink();
+                device.Kill();
+            }
+        }
+
+        [Fact]
+        public void ComStatusSendLogsNoData()
+        {
+            string path;
+            using (Process device = LinkTests.StartDevice("echo", out path))
+            {
+                Open();
+                mForm.OpenLink(new ComLinkData { PortName = path, BaudRate = 115200 });
+                Assert.True(Pump(() => mForm.QuickSendList.IsSendEnable));
+                SendFromStandardPanel("abc");
+                F<ComboBox>(StandardPanel(), "cmbShowFormat").SelectedIndex = (int)emViewFormat.ComStatus;
+                Click(StandardPanel(), "btnSend_Click");
+                Assert.Equal(2, mForm.LogWindow.GetText().Split(new[] { "Sent: abc" }, StringSplitOptions.None).Length);
+                mForm.CloseLink();
+                device.Kill();
+            }
         }
 
         [Fact]

@@ -169,7 +169,10 @@ namespace CommOp
             }
             string host = InputBox("Target host of the server certificate:", ((TcpClientData)client.LinkData).Ip);
             if (host != null)
+            {
                 client.SwitchToTLS(host);
+                LogWindow.OnMessage(this, new MessageArgs(client.TLSMode ? "Switched to TLS." : "TLS switch failed; the link stays plain."));
+            }
         }
 
         private void menuSendOOB_Click(object sender, EventArgs e)
@@ -202,7 +205,7 @@ namespace CommOp
                 return;
             }
             byte[] found = i2c.ScanDevices(0);
-            MessageBox.Show(found == null || found.Length == 0 ? "No device found." : "Devices found at: " + CommonData.GetViewString(found, emViewFormat.Hex), ProductInfo.ApplicationName);
+            MessageBox.Show(found == null ? "This adapter cannot scan the I2C bus." : found.Length == 0 ? "No device found." : "Devices found at: " + CommonData.GetViewString(found, emViewFormat.Hex), ProductInfo.ApplicationName);
         }
 
         #endregion
@@ -240,7 +243,9 @@ namespace CommOp
                         mLayer.Write(data);
                     mLayer.ReadData(data);
                 }
-                LogWindow.OnDataSent(sent);
+                // A COM status send sets the lines and writes no data; its content is stale.
+                if (data.Format != emViewFormat.ComStatus)
+                    LogWindow.OnDataSent(sent);
                 RefreshLinkStatus();
                 return true;
             }

@@ -89,12 +89,13 @@ namespace CommOp
             this.WriteBytesAPI(buffer);
             buffer = this.ReadBytesApi();
 
-            // This particular 4-byte reply (BC 5C A3 43) is treated as an error. The buffer is
-            // still returned to the caller, and a null reply is returned as null.
+            // This particular 4-byte reply (BC 5C A3 43) is treated as an error. It is reported,
+            // and null is returned as for no reply, so no data is shown.
             if (buffer == null || this.IsInvalidData(buffer))
             {
                 MessageArgs msg = new MessageArgs("Read Data Error");
                 this.OnErrorMsg(this, msg);
+                return null;
             }
 
             return buffer;

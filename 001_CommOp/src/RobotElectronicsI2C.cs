@@ -116,9 +116,9 @@ namespace CommOp
 
                 DataSentEventArgs args = new DataSentEventArgs(i2cData.Content);
                 this.OnDataSent(this, args);
-                // Any reply other than 0 counts as success, including -1 from a timeout.
+                // A reply of 0 is a NACK; -1, a read timeout, fails the same way.
                 int result = ReadByte();
-                if (result == 0)
+                if (result <= 0)
                 {
                     blnSucess = false;
                 }
@@ -146,7 +146,7 @@ namespace CommOp
                 this.OnDataSent(this, args);
 
                 int result = ReadByte();
-                if (result == 0)
+                if (result <= 0)
                 {
                     blnSucess = false;
                 }

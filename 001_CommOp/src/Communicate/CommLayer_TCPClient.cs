@@ -261,7 +261,7 @@ namespace CommOp.Communicate
 			{
 				byte[] buffer;
 				int count;
-				if (TLSMode)
+				if (TLSMode && mSSLStream.IsAuthenticated)
 				{
 					buffer				= (byte[])asyn.AsyncState;
 					count				= mSSLStream.EndRead(asyn);
@@ -274,6 +274,12 @@ namespace CommOp.Communicate
 						// this stream run one at a time.
 						WaitForData();
 					}
+				}
+				else if (TLSMode)
+				{
+					// The plain receive that was pending when the switch began holds the server's
+					// first handshake bytes: the handshake reads them through mHandOver.
+					mHandOver.HandOver(asyn);
 				}
 				else
 				{
@@ -376,12 +382,12 @@ namespace CommOp.Communicate
 		public void SwitchToTLS(string targetHost)
 		{
 			TLSTargetHost	= targetHost;
-			TLSMode			= true;
-			NetworkStream networkStream	= mNetworkStream;
+			mHandOver		= new HandOverStream(mClientSocket, mNetworkStream);
 			// leaveInnerStreamOpen is true, so disposing the SslStream leaves the socket's stream
 			// open.
-			mSSLStream		= new SslStream(networkStream, true, new RemoteCertificateValidationCallback(
+			mSSLStream		= new SslStream(mHandOver, true, new RemoteCertificateValidationCallback(
 				CommLayer_TCPClient.ValidateServerCertificate), null);
+			TLSMode			= true;
 			try
 			{
 				mSSLStream.AuthenticateAsClient(targetHost);
@@ -398,10 +404,12 @@ namespace CommOp.Communicate
 				Console.WriteLine("Authentication failed - closing the connection.");
 				// On failure, writes and reads fall back to the plain socket.
 				TLSMode		= false;
+				WaitForData();
 			}
 			catch (Exception)
 			{
 				TLSMode		= false;
+				WaitForData();
 			}
 		}
 
@@ -426,6 +434,64 @@ namespace CommOp.Communicate
 		public bool TLSMode = false;
 		private System.Net.Security.SslStream mSSLStream;
 		private NetworkStream mNetworkStream;
+		private HandOverStream mHandOver;
 		public string TLSTargetHost;
+
+		/// <summary>
+		/// The stream under the SslStream: first the bytes of the plain receive that was pending
+		/// when the switch began, then the socket's stream.
+		/// </summary>
+		class HandOverStream : Stream
+		{
+			private readonly Socket mSocket;
+			private readonly NetworkStream mInner;
+			private readonly System.Threading.ManualResetEvent mHandedOver = new System.Threading.ManualResetEvent(false);
+			private IAsyncResult mPending;
+			private byte[] mFirst = new byte[0];
+			private int mOffset;
+
+			public HandOverStream(Socket socket, NetworkStream inner)
+			{
+				mSocket		= socket;
+				mInner		= inner;
+			}
+
+			public void HandOver(IAsyncResult pending)
+			{
+				mPending	= pending;
+				mHandedOver.Set();
+			}
+
+			public override int Read(byte[] buffer, int offset, int count)
+			{
+				mHandedOver.WaitOne();
+				if (mPending != null)
+				{
+					// Errors of the receive end the handshake.
+					byte[] received	= (byte[])mPending.AsyncState;
+					Array.Resize(ref received, mSocket.EndReceive(mPending));
+					mFirst		= received;
+					mPending	= null;
+				}
+				if (mOffset < mFirst.Length)
+				{
+					int n		= Math.Min(count, mFirst.Length - mOffset);
+					Array.Copy(mFirst, mOffset, buffer, offset, n);
+					mOffset		+= n;
+					return n;
+				}
+				return mInner.Read(buffer, offset, count);
+			}
+
+			public override void Write(byte[] buffer, int offset, int count) { mInner.Write(buffer, offset, count); }
+			public override void Flush() { mInner.Flush(); }
+			public override bool CanRead { get { return true; } }
+			public override bool CanWrite { get { return true; } }
+			public override bool CanSeek { get { return false; } }
+			public override long Length { get { throw new NotSupportedException(); } }
+			public override long Position { get { throw new NotSupportedException(); } set { throw new NotSupportedException(); } }
+			public override long Seek(long offset, SeekOrigin origin) { throw new NotSupportedException(); }
+			public override void SetLength(long value) { throw new NotSupportedException(); }
+		}
 	}
 }
