@@ -229,7 +229,8 @@ namespace CommOp.Tests
             TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
             // The server goes on in TLS when the handshake passes, else on the plain stream.
-            Task<string> server = Task.Run(() =>
+            TaskCompletionSource<string> got = new TaskCompletionSource<string>();
+            Task.Run(() =>
             {
                 using (TcpClient peer = listener.AcceptTcpClient())
                 using (SslStream ssl = new SslStream(peer.GetStream(), true))
@@ -238,9 +239,13 @@ namespace CommOp.Tests
                     // A client that refuses the certificate sends nothing more of the handshake.
                     peer.ReceiveTimeout = trusted ? 0 : 1000;
                     try { ssl.AuthenticateAsServer(certificate); } catch (Exception) { stream = peer.GetStream(); }
+                    peer.ReceiveTimeout = 0;
                     stream.Write(new byte[] { 0x6F, 0x6E, 0x65 }, 0, 3);
                     byte[] buffer = new byte[64];
-                    return CommonData.GetViewString(buffer.Take(stream.Read(buffer, 0, 64)).ToArray(), emViewFormat.Text);
+                    got.SetResult(CommonData.GetViewString(buffer.Take(stream.Read(buffer, 0, 64)).ToArray(), emViewFormat.Text));
+                    // The TLS server leaves first; the plain one waits for the client to leave.
+                    if (!trusted)
+                        stream.Read(buffer, 0, 64);
                 }
             });
             var client = new CommOp.Communicate.CommLayer_TCPClient();
@@ -255,9 +260,10 @@ namespace CommOp.Tests
                 Assert.Equal(trusted, client.TLSMode);
                 probe.WaitData(e => AsText(e).EndsWith("one"));
                 client.Write(Text("two"));
-                Assert.True(server.Wait(5000));
-                Assert.Equal("two", server.Result);
-                Assert.True(client.IsConnected);
+                Assert.True(got.Task.Wait(5000));
+                Assert.Equal("two", got.Task.Result);
+                if (trusted)
+                    Assert.True(WaitFor(() => !client.IsConnected), "the server left, the link stays");
             }
             finally
             {

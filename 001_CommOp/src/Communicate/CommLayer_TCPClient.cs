@@ -274,6 +274,13 @@ namespace CommOp.Communicate
 						// this stream run one at a time.
 						WaitForData();
 					}
+					else
+					{
+						// The server closed the link; closing the socket also ends the out-of-band
+						// receive, which would otherwise be woken again and again.
+						mClientSocket.Close();
+						ChangeLinkStatus(LinkStatus.Disconnected);
+					}
 				}
 				else if (TLSMode)
 				{
