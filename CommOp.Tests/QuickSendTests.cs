@@ -52,9 +52,10 @@ namespace CommOp.Tests
         }
 
         /// <summary>
-        /// Runs the action, closing the first modal form it opens; gives that form's type name.
+        /// Runs the action, closing the first modal form it opens (or handing it to answer); gives
+        /// that form's type name.
         /// </summary>
-        static string CloseModal(Action action)
+        internal static string CloseModal(Action action, Action<Form> answer = null)
         {
             string shown = null;
             System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 50 };
@@ -64,8 +65,8 @@ namespace CommOp.Tests
                     if (f.Modal)
                     {
                         shown = f.GetType().Name;
-                        f.Close();
                         timer.Stop();
+                        (answer ?? (m => m.Close()))(f);
                         return;
                     }
             };
@@ -105,6 +106,23 @@ namespace CommOp.Tests
             Assert.Empty(sent);
             Assert.Equal(3, txt.SelectionStart);
             Assert.Equal(2, txt.SelectionLength);
+        }
+
+        [Fact]
+        public void StandardEditToDecShowsAndSendsTheEditedData()
+        {
+            ctlStandardQuickSend panel = Panel<ctlStandardQuickSend>();
+            List<CommonData> sent = Sent(panel);
+            F<ComboBox>(panel, "cmbShowFormat").SelectedIndex = 1;
+            F<RichTextBox>(panel, "txtQuickSend").Text = "AA BB CC";
+            CloseModal(() => F<Button>(panel, "btnEdit").PerformClick(), form =>
+            {
+                F<ComboBox>(form, "cmbFormat").SelectedIndex = (int)emViewFormat.Dec;
+                F<Button>(form, "btnOK").PerformClick();
+            });
+            Assert.Equal("170 187 204", F<RichTextBox>(panel, "txtQuickSend").Text);
+            F<Button>(panel, "btnSend").PerformClick();
+            Assert.Equal(new byte[] { 0xAA, 0xBB, 0xCC }, sent[0].Content);
         }
 
         [Fact]

@@ -149,15 +149,17 @@ namespace CommOp.Controls
                 mData = value;
                 if (mData != null)
                 {
-                    // The text box is filled before RefreshComboBox because changing the index
-                    // raises SelectedIndexChanged. That handler re-reads the text box using
-                    // mData.Format.
+                    // The combo first, so the text is read in its new format. Its handler is
+                    // detached, as it would re-read the old text with mData.Format.
+                    cmbShowFormat.SelectedIndexChanged -= new System.EventHandler(this.cmbShowFormat_SelectedIndexChanged);
+                    RefreshComboBox();
+                    cmbShowFormat.SelectedIndexChanged += new System.EventHandler(this.cmbShowFormat_SelectedIndexChanged);
                     txtQuickSend.Text = mData.GetViewString();
                     ctlFilename1.Filename = mData.Filename;
                     ctlComStatus1.RtsEnable = mData.RTSEnable;
                     ctlComStatus1.DtrEnable = mData.DTREnable;
                     ctlComStatus1.BreakStatus = mData.BreakStatus;
-                    RefreshComboBox();
+                    Refresh();
                 }
             }
         }
