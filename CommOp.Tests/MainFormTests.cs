@@ -143,6 +143,21 @@ namespace CommOp.Tests
         }
 
         [Fact]
+        public void QuickSendListLoadsASavedListIntoTheShownForm()
+        {
+            Open();
+            F<RichTextBox>(StandardPanel(), "txtQuickSend").Text = "kept";
+            string path = Path.Combine(Path.GetTempPath(), "qs" + Guid.NewGuid().ToString("N") + ".qsp");
+            Assert.True(((QuickSendListControlData)mForm.QuickSendList.ControlData).Save(path));
+            QuickSendListControlData data = new QuickSendListControlData();
+            Assert.True(data.Load(path));
+            File.Delete(path);
+            // What Load does with the file its dialog gives.
+            mForm.QuickSendList.ControlData = data;
+            Assert.Equal("kept", F<RichTextBox>(StandardPanel(), "txtQuickSend").Text);
+        }
+
+        [Fact]
         public void ConfigurationSurvivesACloseAndANewMainForm()
         {
             Open();

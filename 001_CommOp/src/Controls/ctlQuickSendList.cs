@@ -273,8 +273,8 @@ namespace CommOp.Controls
 
         private void AddPanelToList(ctlQuickSend panel, string name)
         {
-            tabCtrlPage.TabPages.Add(name);
             mPanels.Add(panel);
+            tabCtrlPage.TabPages.Add(name);
             panelQuickSend.Controls.Clear();
             panelQuickSend.Controls.Add(panel);
             panel.SendClicked += new SendClickHandler(SendClickedProcess);
