@@ -158,6 +158,19 @@ namespace CommOp.Tests
         }
 
         [Fact]
+        public void QuickSendListDeleteShowsThePanelOfTheTabLeftSelected()
+        {
+            Open();
+            ctlQuickSendList list = mForm.QuickSendList;
+            for (int i = 0; i < 2; i++)
+                QuickSendTests.CloseModal(() => F<Button>(list, "btnAdd").PerformClick(), f => F<Button>(f, "btnOK").PerformClick());
+            F<TabControl>(list, "tabCtrlPage").SelectedIndex = 0;
+            QuickSendTests.CloseModal(() => F<Button>(list, "btnDelete").PerformClick(), f => f.DialogResult = DialogResult.Yes);
+            Assert.Equal(2, F<TabControl>(list, "tabCtrlPage").TabCount);
+            Assert.Same(F<System.Collections.ArrayList>(list, "mPanels")[0], F<Panel>(list, "panelQuickSend").Controls[0]);
+        }
+
+        [Fact]
         public void ConfigurationSurvivesACloseAndANewMainForm()
         {
             Open();

@@ -164,11 +164,12 @@ namespace CommOp.Controls
                 if (MessageBox.Show("Are you sure you want to delete selected items?", "Comm Operator", MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question) == DialogResult.Yes)
                 {
                     int selIndex = tabCtrlPage.SelectedIndex;
-                    // The panel is removed before its tab. Removing the tab moves the selection,
-                    // and the selection handler then indexes a list that already matches the
-                    // remaining tabs.
+                    // The panel is removed before its tab, so the selection handler indexes a list
+                    // that already matches the remaining tabs. It is run here too, as the selected
+                    // index often stays the same and then raises no event.
                     mPanels.RemoveAt(selIndex);
                     tabCtrlPage.TabPages.RemoveAt(selIndex);
+                    tabCtrlPage_SelectedIndexChanged(tabCtrlPage, EventArgs.Empty);
                 }
             }
         }
