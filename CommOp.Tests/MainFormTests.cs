@@ -171,6 +171,27 @@ namespace CommOp.Tests
         }
 
         [Fact]
+        public void OptionsOkKeepsTheEditsOfEveryPageAndCancelKeepsNone()
+        {
+            Open();
+            frmOption options = new frmOption { Config = Config };
+            options.Show();
+            F<ComboBox>(options, "comboBoxTimeFormat").SelectedIndex = 1;
+            F<Button>(options, "btnCancel").PerformClick();
+            options.Close();
+            Assert.Equal("hh:mm:ss", Config.Options.TimeFormat);
+            options = new frmOption { Config = Config };
+            options.Show();
+            F<TextBox>(options, "txtWebPort").Text = "18461";
+            F<TabControl>(options, "tabControl1").SelectedIndex = 1;
+            F<RadioButton>(options, "radioBtn0D").Checked = true;
+            F<Button>(options, "btnOK").PerformClick();
+            options.Close();
+            Assert.Equal(18461, Config.WebInterfaceOption.Port);
+            Assert.Equal("0D", Config.Options.CRstring);
+        }
+
+        [Fact]
         public void ConfigurationSurvivesACloseAndANewMainForm()
         {
             Open();

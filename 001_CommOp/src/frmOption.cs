@@ -9,9 +9,8 @@ using System.IO;
 namespace CommOp
 {
     /// <summary>
-    /// Options dialog that edits the public Config. Controls are filled from Config on load and on
-    /// every tab change. Control values are written back only through UpdateOptions, on Apply or
-    /// OK.
+    /// Options dialog that edits the public Config. Controls are filled from Config on load.
+    /// Control values are written back only through UpdateOptions, on Apply or OK.
     /// </summary>
     public class frmOption : Form
     {
@@ -427,15 +426,7 @@ namespace CommOp
 
         private void comboBoxTimeFormat_SelectedIndexChanged(object sender, EventArgs e)
         {
-            // Updates Config immediately, before Apply. Cancel does not undo this value.
             labelSample.Text = DateTime.Now.ToString(comboBoxTimeFormat.Text);
-            Config.Options.TimeFormat = comboBoxTimeFormat.Text;
-        }
-
-        private void tabControl1_SelectedIndexChanged(object sender, EventArgs e)
-        {
-            // Reloads all pages from Config whenever the tab changes.
-            RefreshControls();
         }
 
         private void btnSendColor_Click(object sender, EventArgs e)
@@ -1140,7 +1131,6 @@ namespace CommOp
             this.tabControl1.SelectedIndex = 0;
             this.tabControl1.Size = new System.Drawing.Size(536, 373);
             this.tabControl1.TabIndex = 0;
-            this.tabControl1.SelectedIndexChanged += new System.EventHandler(this.tabControl1_SelectedIndexChanged);
             // 
             // pageCheckSum
             // 
