@@ -167,6 +167,55 @@ namespace CommOp.Tests
         }
 
         [Fact]
+        public void QuickSendListLoadsASavedListIntoTheShownForm()
+        {
+            Open();
+            F<RichTextBox>(StandardPanel(), "txtQuickSend").Text = "kept";
+            string path = Path.Combine(Path.GetTempPath(), "qs" + Guid.NewGuid().ToString("N") + ".qsp");
+            Assert.True(((QuickSendListControlData)mForm.QuickSendList.ControlData).Save(path));
+            QuickSendListControlData data = new QuickSendListControlData();
+            Assert.True(data.Load(path));
+            File.Delete(path);
+            // What Load does with the file its dialog gives.
+            mForm.QuickSendList.ControlData = data;
+            Assert.Equal("kept", F<RichTextBox>(StandardPanel(), "txtQuickSend").Text);
+        }
+
+        [Fact]
+        public void QuickSendListDeleteShowsThePanelOfTheTabLeftSelected()
+        {
+            Open();
+            ctlQuickSendList list = mForm.QuickSendList;
+            for (int i = 0; i < 2; i++)
+                QuickSendTests.CloseModal(() => F<Button>(list, "btnAdd").PerformClick(), f => F<Button>(f, "btnOK").PerformClick());
+            F<TabControl>(list, "tabCtrlPage").SelectedIndex = 0;
+            QuickSendTests.CloseModal(() => F<Button>(list, "btnDelete").PerformClick(), f => f.DialogResult = DialogResult.Yes);
+            Assert.Equal(2, F<TabControl>(list, "tabCtrlPage").TabCount);
+            Assert.Same(F<System.Collections.ArrayList>(list, "mPanels")[0], F<Panel>(list, "panelQuickSend").Controls[0]);
+        }
+
+        [Fact]
+        public void OptionsOkKeepsTheEditsOfEveryPageAndCancelKeepsNone()
+        {
+            Open();
+            frmOption options = new frmOption { Config = Config };
+            options.Show();
+            F<ComboBox>(options, "comboBoxTimeFormat").SelectedIndex = 1;
+            F<Button>(options, "btnCancel").PerformClick();
+            options.Close();
+            Assert.Equal("hh:mm:ss", Config.Options.TimeFormat);
+            options = new frmOption { Config = Config };
+            options.Show();
+            F<TextBox>(options, "txtWebPort").Text = "18461";
+            F<TabControl>(options, "tabControl1").SelectedIndex = 1;
+            F<RadioButton>(options, "radioBtn0D").Checked = true;
+            F<Button>(options, "btnOK").PerformClick();
+            options.Close();
+            Assert.Equal(18461, Config.WebInterfaceOption.Port);
+            Assert.Equal("0D", Config.Options.CRstring);
+        }
+
+        [Fact]
         public void ConfigurationSurvivesACloseAndANewMainForm()
         {
             Open();
