@@ -72,7 +72,7 @@ namespace CommOp.Tests
             };
             timer.Start();
             action();
-            timer.Stop();
+            timer.Dispose();
             return shown;
         }
 
@@ -232,11 +232,15 @@ namespace CommOp.Tests
         public void ScanI2CSaysWhenTheAdapterCannotScan()
         {
             string path;
-            using (Process device = LinkTests.StartDevice("robot", out path))
+            Process device = LinkTests.StartDevice("robot", out path);
+            try
             {
                 Open();
                 mForm.OpenLink(new I2CLinkData { AdapterType = I2CLinkData.I2CAdapterType.Robot_Electronics, ComPort = path });
                 Assert.Equal("This adapter cannot scan the I2C bus.", ShownMessage(() => Click(mForm, "menuScanI2C_Click")));
+            }
+            finally
+            {
                 mForm.CloseLink();
                 device.Kill();
             }
@@ -246,7 +250,8 @@ namespace CommOp.Tests
         public void ComStatusSendLogsNoData()
         {
             string path;
-            using (Process device = LinkTests.StartDevice("echo", out path))
+            Process device = LinkTests.StartDevice("echo", out path);
+            try
             {
                 Open();
                 mForm.OpenLink(new ComLinkData { PortName = path, BaudRate = 115200 });
@@ -255,6 +260,9 @@ namespace CommOp.Tests
                 F<ComboBox>(StandardPanel(), "cmbShowFormat").SelectedIndex = (int)emViewFormat.ComStatus;
                 Click(StandardPanel(), "btnSend_Click");
                 Assert.Equal(2, mForm.LogWindow.GetText().Split(new[] { "Sent: abc" }, StringSplitOptions.None).Length);
+            }
+            finally
+            {
                 mForm.CloseLink();
                 device.Kill();
             }
@@ -271,6 +279,11 @@ namespace CommOp.Tests
             Task<string> page = Task.Run(() => new WebClient().DownloadString("http://localhost:" + config.WebInterfaceOption.Port + "/"));
             Assert.True(Pump(() => page.IsCompleted));
             Assert.Contains("web &lt;marker&gt;", page.Result);
+            // Once the window is closed, the web interface no longer uses the processor.
+            mForm.Close();
+            TimeSpan before = Process.GetCurrentProcess().TotalProcessorTime;
+            System.Threading.Thread.Sleep(500);
+            Assert.True(Process.GetCurrentProcess().TotalProcessorTime - before < TimeSpan.FromMilliseconds(200), (Process.GetCurrentProcess().TotalProcessorTime - before).ToString());
         }
     }
 }

@@ -367,7 +367,9 @@ namespace CommOp
 
         private void ServeWebInterface(HttpListener listener)
         {
-            while (listener.IsListening)
+            // Mono's HttpListener still reports IsListening after Close, and GetContext then
+            // throws at once: the loop ends when StopWebInterface has let this listener go.
+            while (listener.IsListening && listener == mWebListener)
             {
                 try
                 {
