@@ -52,30 +52,6 @@ namespace CommOp.Tests
             return condition();
         }
 
-        /// <summary>
-        /// Runs the action and returns the text of the message box that it shows, closing the box.
-        /// </summary>
-        static string ShownMessage(Action action)
-        {
-            string shown = null;
-            Timer timer = new Timer { Interval = 50 };
-            timer.Tick += (s, e) =>
-            {
-                foreach (Form form in Application.OpenForms)
-                    if (form.GetType().Name == "MessageBoxForm")
-                    {
-                        timer.Stop();
-                        shown = (string)form.GetType().GetField("msgbox_text", Any).GetValue(form);
-                        form.Close();
-                        return;
-                    }
-            };
-            timer.Start();
-            action();
-            timer.Dispose();
-            return shown;
-        }
-
         MainForm Open()
         {
             mForm = new MainForm();
@@ -237,7 +213,13 @@ namespace CommOp.Tests
             {
                 Open();
                 mForm.OpenLink(new I2CLinkData { AdapterType = I2CLinkData.I2CAdapterType.Robot_Electronics, ComPort = path });
-                Assert.Equal("This adapter cannot scan the I2C bus.", ShownMessage(() => Click(mForm, "menuScanI2C_Click")));
+                string shown = null;
+                QuickSendTests.CloseModal(() => Click(mForm, "menuScanI2C_Click"), box =>
+                {
+                    shown = (string)box.GetType().GetField("msgbox_text", Any).GetValue(box);
+                    box.Close();
+                });
+                Assert.Equal("This adapter cannot scan the I2C bus.", shown);
             }
             finally
             {
