@@ -183,9 +183,11 @@ namespace CommOp.Tests
         }
 
         [Theory]
-        [InlineData(true)]
-        [InlineData(false)]
-        public void TcpClientSwitchesToTlsOrFallsBackToPlainWhenCertificateFails(bool trusted)
+        [InlineData(true, false)]
+        [InlineData(false, false)]
+        [InlineData(true, true)]
+        [InlineData(false, true)]
+        public void TcpClientSwitchesToTlsOrFallsBackToPlainWhenCertificateFails(bool trusted, bool pollingLayer)
         {
             // Self-signed for CN=localhost (openssl, 100 years): validation fails unless it is trusted.
             X509Certificate2 certificate = new X509Certificate2(Convert.FromBase64String(
@@ -248,16 +250,19 @@ namespace CommOp.Tests
                         stream.Read(buffer, 0, 64);
                 }
             });
-            var client = new CommOp.Communicate.CommLayer_TCPClient();
+            // The program's layer, or the other copy, whose reading thread polls the socket.
+            var receiving = new CommOp.Communicate.CommLayer_TCPClient();
+            var polling = new CommOp.CommLayer_TCPClient();
+            CommLayerBase client = pollingLayer ? (CommLayerBase)polling : receiving;
             Probe probe = new Probe(client);
             client.OpenWithPara(new TcpClientData { Ip = "127.0.0.1", Port = ((IPEndPoint)listener.LocalEndpoint).Port });
             try
             {
                 Assert.True(WaitFor(() => client.IsConnected));
-                Thread tls = new Thread(() => client.SwitchToTLS("localhost"));
+                Thread tls = new Thread(() => { if (pollingLayer) polling.SwitchToTLS("localhost"); else receiving.SwitchToTLS("localhost"); });
                 tls.Start();
                 Assert.True(tls.Join(10000), "TLS handshake hung");
-                Assert.Equal(trusted, client.TLSMode);
+                Assert.Equal(trusted, pollingLayer ? polling.TLSMode : receiving.TLSMode);
                 probe.WaitData(e => AsText(e).EndsWith("one"));
                 client.Write(Text("two"));
                 Assert.True(got.Task.Wait(5000));
@@ -274,17 +279,79 @@ namespace CommOp.Tests
         }
 
         [Fact]
+        public void PollingTcpClientReportsAFailedConnectAndItsServerServesAfterAReopen()
+        {
+            int port = FreePort();
+            var client = new CommOp.CommLayer_TCPClient();
+            Probe clientProbe = new Probe(client);
+            client.OpenWithPara(new TcpClientData { Ip = "127.0.0.1", Port = port });
+            Assert.True(WaitFor(() => clientProbe.Statuses.Count == 2));
+            Assert.Equal(new[] { LinkStatus.Connecting, LinkStatus.Disconnected }, clientProbe.Statuses.ToArray());
+
+            var server = new CommOp.CommLayer_TCPServer();
+            server.OpenWithPara(new TcpServerData { Port = port });
+            try
+            {
+                for (int i = 0; i < 2; i++)
+                {
+                    // A reopen numbers its clients from 1 again.
+                    if (i == 1)
+                        server.Open();
+                    client = new CommOp.CommLayer_TCPClient();
+                    client.OpenWithPara(new TcpClientData { Ip = "127.0.0.1", Port = port });
+                    Assert.True(WaitFor(() => server.IsConnected));
+                    client.Close();
+                    Assert.True(WaitFor(() => server.LinkStatus == LinkStatus.Listening));
+                }
+                // A switch to TLS that fails for another reason than the certificate says so.
+                server.Close();
+                TcpListener listener = new TcpListener(IPAddress.Loopback, port);
+                listener.Start();
+                client = new CommOp.CommLayer_TCPClient();
+                clientProbe = new Probe(client);
+                client.OpenWithPara(new TcpClientData { Ip = "127.0.0.1", Port = port });
+                using (TcpClient peer = listener.AcceptTcpClient())
+                {
+                    Assert.True(WaitFor(() => client.IsConnected));
+                    Task.Run(() => { peer.GetStream().Read(new byte[64], 0, 64); peer.Close(); });
+                    client.SwitchToTLS("localhost");
+                }
+                listener.Stop();
+                Assert.False(client.TLSMode);
+                Assert.Contains(clientProbe.Messages, m => m.StartsWith("TLS switch failed"));
+                client.Close();
+                server.Open();
+                // A server that leaves ends the client's link.
+                client = new CommOp.CommLayer_TCPClient();
+                client.OpenWithPara(new TcpClientData { Ip = "127.0.0.1", Port = port });
+                Assert.True(WaitFor(() => server.IsConnected));
+                server.Close();
+                Assert.True(WaitFor(() => !client.IsConnected));
+            }
+            finally
+            {
+                server.Close();
+                client.Close();
+            }
+        }
+
+        [Fact]
         public void UdpLayersExchangeDataAndNameTheSender()
         {
             int portA = FreePort(), portB = FreePort();
             var a = new CommLayer_UDP();
             var b = new CommLayer_UDP();
             Probe probeB = new Probe(b);
+            bool thrown = false;
+            b.DataReceived += (s, e) => { if (!thrown) { thrown = true; throw new InvalidOperationException(); } };
             a.OpenWithPara(new UdpData { Ip = "127.0.0.1", InPort = portA, OutPort = portB });
             b.OpenWithPara(new UdpData { Ip = "127.0.0.1", InPort = portB, OutPort = portA });
             try
             {
                 Assert.True(a.IsConnected);
+                // A handler's error does not end receiving.
+                a.Write(Text("first"));
+                probeB.WaitData(e => AsText(e) == "first");
                 a.Write(Text("hello"));
                 DataReceivedEventArgs got = probeB.WaitData(e => AsText(e) == "hello");
                 Assert.Equal("127.0.0.1:" + portA, got.DataSourceDescription);
@@ -349,6 +416,15 @@ namespace CommOp.Tests
                 i2c.Write(read);
                 i2c.ReadData(read);
                 Assert.Equal(new byte[] { 1, 2, 3 }, probe.Received.Single().Data);
+                if (type == I2CLinkData.I2CAdapterType.FTDI_232H)
+                {
+                    // A byte write sends only its range: address 0x50, register 0x20, data 9.
+                    i2c.Write(new byte[] { 0xEE, 0x50, 0x20, 9, 0xEE }, 1, 3);
+                    i2c.Write(new I2CData { Address = 0x50, Content = new byte[] { 0x20 } });
+                    i2c.ReadData(new I2CData { Address = 0x50, IsRead = true, ReadDataLength = 1 });
+                    Assert.Equal(new byte[] { 9 }, probe.Received.Last().Data);
+                    probe.Received.RemoveAt(1);
+                }
 
                 probe.Messages.Clear();
                 i2c.Write(new I2CData { Address = 0x33, Content = new byte[] { 0, 1 } });
@@ -367,6 +443,11 @@ namespace CommOp.Tests
                     Assert.Equal(new[] { "Send Data Failed" }, probe.Messages);
                     Process.Start("kill", "-CONT " + device.Id).WaitForExit();
                 }
+                // Opening again closes the adapter that is open first.
+                CommOp.Communicate.I2CAdapter first = i2c.Device;
+                i2c.OpenWithPara(new I2CLinkData { AdapterType = type, ComPort = path });
+                Assert.False(first.IsOpen);
+                Assert.True(i2c.IsConnected);
             }
             finally
             {
@@ -376,6 +457,30 @@ namespace CommOp.Tests
                     device.Kill();
                     device.Dispose();
                 }
+            }
+        }
+
+        [Fact]
+        public void FT232HLayerWritesItsRangeAndReportsOnceAfterAReopen()
+        {
+            var i2c = new CommOp.I2CLayer();
+            Probe probe = new Probe(i2c);
+            try
+            {
+                i2c.OpenWithPara(new I2CLinkData());
+                i2c.Close();
+                i2c.Open();
+                // The first byte of the range is the address: 0x50, register 0x30, data 7.
+                i2c.Write(new byte[] { 0xEE, 0x50, 0x30, 7, 0xEE }, 1, 3);
+                i2c.Write(new byte[] { 0x50, 0x30 }, 0, 2);
+                i2c.ReadData(new I2CData { Address = 0x50, IsRead = true, ReadDataLength = 1 });
+                Assert.Equal(new byte[] { 7 }, probe.Received.Single().Data);
+                i2c.Write(new byte[] { 0x33, 0, 1 }, 0, 3);
+                Assert.Equal(new[] { "Send Data Failed" }, probe.Messages);
+            }
+            finally
+            {
+                i2c.Close();
             }
         }
 

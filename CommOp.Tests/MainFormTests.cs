@@ -99,6 +99,9 @@ namespace CommOp.Tests
                 BaseList received = F<BaseList>(mForm, "mReceivedList");
                 Assert.Equal("reply", CommonData.GetViewString(((CommonData)received.GetItem(0)).Content, emViewFormat.Text));
 
+                // The list made with the settings alone shows empty.
+                using (RecvDataList empty = new RecvDataList(Config))
+                    empty.Show();
                 RecvDataList list = new RecvDataList(received, Config) { FormOwner = mForm };
                 list.Show();
                 F<ListView>(list, "lvData").Items[0].Selected = true;
@@ -165,9 +168,20 @@ namespace CommOp.Tests
             for (int i = 0; i < 2; i++)
                 QuickSendTests.CloseModal(() => F<Button>(list, "btnAdd").PerformClick(), f => F<Button>(f, "btnOK").PerformClick());
             F<TabControl>(list, "tabCtrlPage").SelectedIndex = 0;
+            // The deleted panel was sending repeatedly: it stops.
+            int sends = 0;
+            list.SendClicked += (s, e) => sends++;
+            list.IsSendEnable = true;
+            F<NumericUpDown>(StandardPanel(), "numRate").Value = 20;
+            F<RichTextBox>(StandardPanel(), "txtQuickSend").Text = "again";
+            F<Button>(StandardPanel(), "btnSendRepeatly").PerformClick();
+            Assert.True(Pump(() => sends > 1));
             QuickSendTests.CloseModal(() => F<Button>(list, "btnDelete").PerformClick(), f => f.DialogResult = DialogResult.Yes);
             Assert.Equal(2, F<TabControl>(list, "tabCtrlPage").TabCount);
             Assert.Same(F<System.Collections.ArrayList>(list, "mPanels")[0], F<Panel>(list, "panelQuickSend").Controls[0]);
+            int before = sends;
+            Pump(() => false, 300);
+            Assert.Equal(before, sends);
         }
 
         [Fact]

@@ -126,6 +126,21 @@ namespace CommOp.Tests
         }
 
         [Fact]
+        public void StandardHistoryGoesBackAfterTenSends()
+        {
+            ctlStandardQuickSend panel = Panel<ctlStandardQuickSend>();
+            for (int i = 0; i < 10; i++)
+            {
+                F<RichTextBox>(panel, "txtQuickSend").Text = "a" + i;
+                F<Button>(panel, "btnSend").PerformClick();
+            }
+            Button prev = F<Button>(panel, "btnPrev");
+            Assert.True(prev.Enabled);
+            prev.PerformClick();
+            Assert.Equal("a8", F<RichTextBox>(panel, "txtQuickSend").Text);
+        }
+
+        [Fact]
         public void BinaryCountersStepBetweenSends()
         {
             ctlBinaryQuickSend panel = Panel<ctlBinaryQuickSend>();
@@ -158,6 +173,9 @@ namespace CommOp.Tests
             F<RichTextBox>(panel, "txtQuickSend").Text = "254 1";
             Click(panel, "btnSend_Click");
             Assert.Equal(new byte[] { 0xAA, 2, 254, 1, 0xAB }, sent[0].Content);
+            // Calc opens the calculator also on text that is no list of decimal bytes.
+            F<RichTextBox>(panel, "txtQuickSend").Text = "abc";
+            Assert.Equal("frmCalculator", CloseModal(() => F<Button>(panel, "btnCalc").PerformClick()));
         }
 
         [Fact]
@@ -256,12 +274,16 @@ namespace CommOp.Tests
         }
 
         [Fact]
-        public void ListDeleteKeepsLastTab()
+        public void ListDeleteKeepsLastTabAndCopyCurrentNeedsOne()
         {
             ctlQuickSendList list = new ctlQuickSendList();
             Call(list, "AddPanel", frmSelectQuickSend.SelectQuickSendType.Standard, "only");
             Click(list, "btnDelete_Click");
             Assert.Single(F<TabControl>(list, "tabCtrlPage").TabPages);
+            // A loaded list with no panels has nothing to copy.
+            list.ControlData = new QuickSendListControlData();
+            Call(list, "AddPanel", frmSelectQuickSend.SelectQuickSendType.CopyCurrent, "copy");
+            Assert.Empty(F<TabControl>(list, "tabCtrlPage").TabPages);
         }
     }
 }

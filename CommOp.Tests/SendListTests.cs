@@ -138,14 +138,18 @@ namespace CommOp.Tests
             Assert.Equal(0, HelpFunction.GetSingleSelectId(List(ctl)));
         }
 
-        [Fact]
-        public void StepTimerWaitsTheWaitItemsPeriodAndSendsEachItemOnce()
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void StepTimerWaitsTheWaitItemsPeriodAndSendsEachItemOnce(bool firstSelected)
         {
             CommonData wait = Item("wait", emViewFormat.WaitPeriod);
             wait.WaitInfo.WaitPeriodInMilliSeconds = 300;
             ctlSendDataList ctl = Create(Item("one"), wait, Item("two"));
             F<ComboBox>(ctl, "cmbIntervalUnit").SelectedIndex = 0;
-            Select(ctl, 0);
+            // With none selected, the run starts at the first item.
+            if (firstSelected)
+                Select(ctl, 0);
             Click(ctl, "btnStartTimer");
             Wait(() => F<Button>(ctl, "btnStartTimer").Text == "Start");
             Wait(() => false, 100);

@@ -184,6 +184,8 @@ namespace CommOp
 			}
 			catch (Exception)
 			{
+				// The connect failed, e.g. no server is running.
+				ChangeLinkStatus(LinkStatus.Disconnected);
 			}
 		}
 
@@ -203,8 +205,12 @@ namespace CommOp
 					try
 					{
 						// The Poll timeout is in microseconds: 1000 * 50 is 50,000 µs, or 50 ms,
-						// so mClosed is rechecked at least that often.
+						// so mClosed is rechecked at least that often. SwitchToTLS sets TLSMode
+						// under the same lock, so a poll that began before it does not read the
+						// handshake.
 						if (mClientSocket.Poll(1000 * 50, SelectMode.SelectRead))
+						lock (this)
+						if (!TLSMode)
 						{
 							byte[] buffer = new byte[1024];
 							int	  recCount= mClientSocket.Receive(buffer);
@@ -216,6 +222,11 @@ namespace CommOp
 								mData = new byte[recCount];
 								Array.Copy(buffer, mData, recCount);
 								MyDataReceived(this, new DataReceivedEventArgs(mData));
+							}
+							else
+							{
+								// The peer closed the link.
+								mClosed = true;
 							}
 						}
 						
@@ -323,6 +334,12 @@ namespace CommOp
                         // outstanding at a time.
                         WaitForData();
                     }
+                    else
+                    {
+                        // The peer closed the link: the reading thread ends, closes the socket
+                        // and reports Disconnected.
+                        mClosed = true;
+                    }
                 }
                 else
                 {
@@ -370,7 +387,8 @@ namespace CommOp
             TLSTargetHost = targetHost;
             // Set before the handshake so the plain polling loop stops reading the socket while
             // AuthenticateAsClient uses it.
-            TLSMode = true;
+            lock (this)
+                TLSMode = true;
             var networkStream = new NetworkStream(mClientSocket);
             // true keeps the inner NetworkStream open when the SslStream is disposed.
             mSSLStream = new SslStream(networkStream, true,
@@ -395,9 +413,10 @@ namespace CommOp
                 TLSMode = false;
                 
             }
-            catch (Exception)
+            catch (Exception e)
             {
                 TLSMode = false;
+                OnMessageOutput(this, new MessageArgs("TLS switch failed: " + e.Message));
             }
         }
 

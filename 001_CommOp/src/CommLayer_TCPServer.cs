@@ -24,7 +24,8 @@ namespace CommOp
 		/// </summary>
 		private ArrayList mWorkerSocketList = ArrayList.Synchronized(new ArrayList());
 		/// <summary>
-		/// Client numbers start at 1 and only ever increase. Slots are nulled, never removed.
+		/// Client numbers start at 1 and increase until Close, which empties the list and starts
+		/// them again from 1. Slots are nulled, never removed.
 		/// </summary>
 		private int mClientCount = 0;
 		private int mPort;
@@ -217,6 +218,7 @@ namespace CommOp
 					// Client n sits at index n - 1 because each accept appends in order; for
 					// example, client 3 is at index 2. The slot is nulled rather than removed so
 					// later indexes stay valid.
+					theSockId.m_currentSocket.Close();
 					mWorkerSocketList[theSockId.m_clientNumber - 1] = null;
 
 					// Starts listening again so a new client can connect.
@@ -248,6 +250,7 @@ namespace CommOp
 				}
 			}
 			mWorkerSocketList.Clear();
+			mClientCount = 0;
 			ChangeLinkStatus(LinkStatus.Disconnected);
 		}
 

@@ -56,13 +56,14 @@ namespace CommOp
 					MyDataReceived(this , eArgs);
 					
 				}
-                // Queues the next receive. An exception, such as after Close disposes the client,
-                // ends the chain without a report.
+                // Queues the next receive. Only Close, which disposes the client, ends the chain.
                 mUdpClient.BeginReceive(new AsyncCallback(ReceiveCallback), mUdpClient);
 			}
 			catch(Exception)
 			{
-				
+				// A reset from an earlier send, or a handler's error, goes on receiving.
+				try { mUdpClient.BeginReceive(new AsyncCallback(ReceiveCallback), mUdpClient); }
+				catch (ObjectDisposedException) { }
 			}
 		}
 

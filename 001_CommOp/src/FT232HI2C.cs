@@ -9,8 +9,8 @@ namespace CommOp
     /// <summary>
     /// I2C adapter on an FTDI FT232H, driven through FTDI's LibMPSSE-I2C library; the channel is
     /// chosen by its USB location id. It serves both I2C layers: the I2CAdapter members for
-    /// CommOp.Communicate.I2CLayer, and Open(location), SacnDevices, ReadI2cData and Write(byte[])
-    /// for CommOp.I2CLayer.
+    /// CommOp.Communicate.I2CLayer, and Open(location), SacnDevices, ReadI2cData and the byte
+    /// writes for CommOp.I2CLayer.
     /// </summary>
     class FT232HI2C : I2CAdapter
     {

@@ -50,6 +50,9 @@ namespace CommOp
             {
                 mDevice.Close();
             }
+            // Open attaches them again.
+            mDevice.DataSent -= new DataSentEventHandler(this.OnDataSent);
+            mDevice.OnError -= new MessageHandler(this.OnMessageOutput);
 
         }
 
@@ -104,7 +107,7 @@ namespace CommOp
         }
         public override void Write(byte[] buffer, int offset, int count)
         {
-            mDevice.Write(buffer);
+            mDevice.Write(buffer, offset, count);
         }
 
         public override bool IsConnected => mDevice.IsOpen;

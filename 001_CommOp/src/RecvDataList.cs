@@ -36,6 +36,7 @@ namespace CommOp
         {
             InitializeComponent();
             mConfig = _config;
+            mMyListView = new DataListView(new BaseList(), lvData);
         }
 
         public RecvDataList(BaseList dataList, CommOp.Data.Configuration _config)
@@ -243,6 +244,7 @@ namespace CommOp
                     // The item is replaced only on OK. Cancelling the editor leaves it unchanged.
                     mMyListView.ReplaceItem(index, formEditData.Data);
                 }
+                formEditData.Dispose();
             }
         }
 

@@ -95,8 +95,7 @@ namespace CommOp
             bool blnSucess = false;
             byte[] data = i2cData.GetBuffer();
            
-            // Only a null buffer is rejected here. A zero-length array reaches the else branch and
-            // throws when it reads data[0].
+            // GetBuffer gives null for empty content, so no zero-length array gets past here.
             if (data == null)
             {
                 MessageArgs s = new MessageArgs("Do NOT support send zero length data!");
@@ -171,7 +170,7 @@ namespace CommOp
         {
             get
             {
-                return mCom.IsOpen;
+                return mCom != null && mCom.IsOpen;
             }
         }       
 

@@ -81,8 +81,9 @@ namespace CommOp.Communicate
         {
             CommOp.Data.I2CLinkData linkData = (CommOp.Data.I2CLinkData)mLinkData;
 
-            // Each Open builds a new adapter chosen by AdapterType. An unknown type throws before
-            // anything is opened.
+            // Each Open builds a new adapter chosen by AdapterType, after closing the one that is
+            // open. An unknown type throws before anything is opened.
+            Close();
             if (linkData.AdapterType == CommOp.Data.I2CLinkData.I2CAdapterType.FTDI_232H)
             {
                 mDevice = new FT232HI2C();
@@ -156,8 +157,8 @@ namespace CommOp.Communicate
 
         public override void Write(byte[] buffer, int offset, int count)
         {
-            // The whole buffer goes to the adapter; offset and count are not passed on.
-            mDevice.Write(buffer);
+            // Only the given range goes to the adapter.
+            mDevice.Write(buffer, offset, count);
         }
 
         public override bool IsConnected

@@ -290,8 +290,10 @@ namespace CommOp.Controls
         private void btnCalc_Click(object sender, EventArgs e)
         {
             frmCalculator frm = new frmCalculator(mConfig);
-            // In API mode the calculator receives the framed bytes.
-            frm.Data = Data;
+            // In API mode the calculator receives the framed bytes; text that is no list of decimal
+            // bytes gives it none.
+            if (ValidContent)
+                frm.Data = Data;
             frm.ShowDialog();
         }
 

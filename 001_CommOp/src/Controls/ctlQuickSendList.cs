@@ -164,6 +164,9 @@ namespace CommOp.Controls
                 if (MessageBox.Show("Are you sure you want to delete selected items?", "Comm Operator", MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question) == DialogResult.Yes)
                 {
                     int selIndex = tabCtrlPage.SelectedIndex;
+                    // The deleted panel stops its repeated sending, which the selection handler
+                    // below no longer reaches.
+                    ((ctlQuickSend)mPanels[selIndex]).StopSendingRepeatedly();
                     // The panel is removed before its tab, so the selection handler indexes a list
                     // that already matches the remaining tabs. It is run here too, as the selected
                     // index often stays the same and then raises no event.
@@ -204,7 +207,9 @@ namespace CommOp.Controls
                     break;
             }
 
-            ((ctlQuickSend)mPanels[mPanels.Count - 1]).IsSendEnable = IsSendEnable;
+            // Copy Current adds nothing to an empty list.
+            if (mPanels.Count > 0)
+                ((ctlQuickSend)mPanels[mPanels.Count - 1]).IsSendEnable = IsSendEnable;
         }
 
         private void AddStandardPanel(string name)

@@ -497,7 +497,7 @@ namespace CommOp.Controls
             // connection item; that run keeps going so it can reopen the port.
             if ((e.Status != LinkStatus.Connected) && !(this.timerSend.Enabled && this.IsConnectionCommandSelected()))
             {
-                this.timerRepeat.Enabled = false;
+                this.StopSendingRepeatedly();
                 this.timerSend.Enabled = false;
                 this.btnStartTimer.Text = "Start";
             }
@@ -895,6 +895,11 @@ namespace CommOp.Controls
             // On start, the selected item is sent at once, and the next step time is worked out
             // from it.
             this.timerSend.Enabled = !this.timerSend.Enabled;
+            // Selection defaults to the first item when none is chosen, so a run starts there.
+            if (this.sendDataList.SelectedIndices.Count == 0)
+            {
+                this.sendDataList.Items[0].Selected = true;
+            }
             if (this.timerSend.Enabled)
             {
                 this.mTimeForNextItem = DateTime.Now;
@@ -903,11 +908,6 @@ namespace CommOp.Controls
             }
             // The timer only polls every 10 ms; the real pacing comes from mTimeForNextItem.
             this.timerSend.Interval = 10;
-            // Selection defaults to the first item when none is chosen.
-            if (this.sendDataList.SelectedIndices.Count == 0)
-            {
-                this.sendDataList.Items[0].Selected = true;
-            }
             this.txtInterval.Enabled = !this.timerSend.Enabled;
             this.cmbIntervalUnit.Enabled = !this.timerSend.Enabled;
             this.btnStartTimer.Text = this.timerSend.Enabled ? "Stop" : "Start";

@@ -146,7 +146,7 @@ namespace CommOp.Controls
             else
             {
                 string newTxt = txt.Replace("\r\n", "\n");
-                if (newTxt.Contains(this.txtDisplay.Text))
+                if (newTxt.StartsWith(this.txtDisplay.Text))
                 {
                     string addText = newTxt.Remove(0, this.txtDisplay.Text.Length);
                     this.txtDisplay.AppendText(addText);
@@ -424,8 +424,8 @@ namespace CommOp.Controls
                         string tempText = this.GetViewString(showBuffer);
                         sb.AppendLine(tempText);
                         lastNoCRPosition = CRFrontPosition;
+                        iData = iData + CRBytes.Length - 1;
                     }
-                    iData = iData + CRBytes.Length - 1;
                 }
             }
             if (lastNoCRPosition < (showData.Length - 1))

@@ -280,6 +280,7 @@ namespace CommOp.Controls
                 mData.Filename = ctlFilename1.Filename;
                 mData.DTREnable = ctlComStatus1.DtrEnable;
                 mData.RTSEnable = ctlComStatus1.RtsEnable;
+                mData.BreakStatus = ctlComStatus1.BreakStatus;
                 frmDataEditor frm = new frmDataEditor(mData, mConfig);
                 if (frm.ShowDialog() == DialogResult.OK)
                 {
@@ -492,9 +493,9 @@ namespace CommOp.Controls
         public override void Refresh()
         {
             base.Refresh();
-            // count is the index of the first empty history slot. With three entries, count is 3,
-            // so Prev stays enabled only while the pointer is 0 or 1.
-            int count = 0;
+            // count is the index of the first empty history slot, or 10 when all are full. With
+            // three entries, count is 3, so Prev stays enabled only while the pointer is 0 or 1.
+            int count = mInstanceDataList.Length;
             for (int i = 0; i < mInstanceDataList.Length; i++)
             {
                 if (mInstanceDataList[i] == null)
