@@ -101,7 +101,10 @@ namespace CommOp.Tests
 
                 // The list made with the settings alone shows empty.
                 using (RecvDataList empty = new RecvDataList(Config))
+                {
                     empty.Show();
+                    Assert.False(F<Button>(empty, "btnDeleteAll").Enabled);
+                }
                 RecvDataList list = new RecvDataList(received, Config) { FormOwner = mForm };
                 list.Show();
                 F<ListView>(list, "lvData").Items[0].Selected = true;

@@ -124,6 +124,10 @@ namespace CommOp
 			{
 				// Get the socket for server to Client communication
 				 Socket workerSocket = mMainSocket.EndAccept (asyn);
+				// Closing the listener after the first accept allows one client at a time. Connect
+				// creates a new listener after that client disconnects; closed before the receive
+				// starts, so that a client leaving at once cannot have that listener closed here.
+				mMainSocket.Close();
 				// Now increment the client count
 				Interlocked.Increment(ref mClientCount);				
 				// Add the workerSocket reference to our ArrayList
@@ -133,10 +137,6 @@ namespace CommOp
 				WaitForData(workerSocket, mClientCount);
 
 				ChangeLinkStatus(LinkStatus.Connected);
-				
-				// Closing the listener after the first accept allows one client at a time. Connect
-				// creates a new listener after that client disconnects.
-				mMainSocket.Close();
 			}
 			catch(ObjectDisposedException ode)
 			{
