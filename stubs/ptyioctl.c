@@ -3,7 +3,7 @@
  * pty, which refuses them. Mono's SerialPort sets RTS/DTR on open and Break on request; with
  * this library it can open the pty of stubs/serial_device.py. The lines are kept per descriptor.
  * Build: gcc -shared -fPIC -o stubs/libptyioctl.so stubs/ptyioctl.c -ldl
- * Use:   LD_PRELOAD=$PWD/stubs/libptyioctl.so mono 001_CommOp/bin/Debug/net48/CommOp.exe */
+ * Use:   LD_PRELOAD=$PWD/stubs/libptyioctl.so mono CommOp/bin/Debug/net48/CommOp.exe */
 #define _GNU_SOURCE
 #include <dlfcn.h>
 #include <errno.h>
