@@ -97,7 +97,7 @@ namespace CommOp
 		{
 			// Connect only starts the connection. The outcome arrives later in OnConnected, so the
 			// returned flag does not reflect it.
-			bool flag = Connect(Host, Port);
+			Connect(Host, Port);
 		}
 
 
@@ -168,10 +168,10 @@ namespace CommOp
 			{
 				// Connected is read before EndConnect. A failed connect makes EndConnect throw, so
 				// ChangeLinkStatus here runs only after it returns.
-				LinkStatus tsStatus	=  mClientSocket.Connected?LinkStatus.Connected:  LinkStatus.Disconnected;
+				LinkStatus status	=  mClientSocket.Connected?LinkStatus.Connected:  LinkStatus.Disconnected;
 				mClientSocket.EndConnect(asyn);
 					
-				ChangeLinkStatus( tsStatus);
+				ChangeLinkStatus( status);
 
 				if (this.mClientSocket.Connected)
 				{
@@ -299,11 +299,11 @@ namespace CommOp
 				
                 if (TLSMode)
                 {
-                    mSSLStream.BeginRead(tempBuffer, 0, 1024, mCallBack, tempBuffer);
+                    mSSLStream.BeginRead(tempBuffer, 0, tempBuffer.Length, mCallBack, tempBuffer);
                 }
                 else
                 {
-                    Stream.BeginRead(tempBuffer, 0, 1024, mCallBack, tempBuffer);
+                    Stream.BeginRead(tempBuffer, 0, tempBuffer.Length, mCallBack, tempBuffer);
                 }
 			}
 			catch(SocketException se)
@@ -357,7 +357,7 @@ namespace CommOp
                         mClientSocket.Close();
                         // A zero-byte read means the peer closed the connection. It is raised as
                         // connection reset (10054) so it takes the SocketException path below.
-                        throw new SocketException(10054);
+                        throw new SocketException((int)SocketError.ConnectionReset);
                     }
                 }
             }

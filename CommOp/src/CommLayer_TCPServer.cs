@@ -164,13 +164,13 @@ namespace CommOp
 				}
 				// Each receive gets its own packet with a 1024-byte buffer, so the callback knows
 				// which socket and client number produced the data.
-				SocketPacket theSocPkt = new SocketPacket (soc, clientNumber);
+				SocketPacket packet = new SocketPacket (soc, clientNumber);
 
-				soc.BeginReceive (theSocPkt.dataBuffer, 0,
-					theSocPkt.dataBuffer.Length,
+				soc.BeginReceive (packet.dataBuffer, 0,
+					packet.dataBuffer.Length,
 					SocketFlags.None, 
 					mWorkerCallBack ,
-					theSocPkt);
+					packet);
 			}
 			catch(SocketException se)
 			{
@@ -185,25 +185,25 @@ namespace CommOp
         /// <param name="asyn"></param>
         public void OnDataReceived(IAsyncResult asyn)
 		{
-			SocketPacket theSockId = (SocketPacket)asyn.AsyncState ;
+			SocketPacket packet = (SocketPacket)asyn.AsyncState ;
 
 			try
 			{
-				int iRx  = theSockId.m_currentSocket.EndReceive (asyn);
+				int received  = packet.m_currentSocket.EndReceive (asyn);
 
-				if(iRx>0)
+				if(received>0)
 				{
 
-					mData						= new byte[iRx];
-					Array.Copy(theSockId.dataBuffer, mData, iRx);
+					mData						= new byte[received];
+					Array.Copy(packet.dataBuffer, mData, received);
 					MyDataReceived(this, new DataReceivedEventArgs(mData));
-					WaitForData(theSockId.m_currentSocket,theSockId.m_clientNumber);
+					WaitForData(packet.m_currentSocket,packet.m_clientNumber);
 				}
 				else
 				{
 					// Zero bytes means the client closed the connection. It is mapped to
 					// connection reset so both cases share the branch below.
-					throw(new SocketException(10054));
+					throw(new SocketException((int)SocketError.ConnectionReset));
 				}
 			}
 			catch(ObjectDisposedException ode)
@@ -212,14 +212,14 @@ namespace CommOp
 			}
 			catch(SocketException se)
 			{
-				if(se.ErrorCode == 10054) 
+				if(se.ErrorCode == (int)SocketError.ConnectionReset) 
 				{
-					string msg = "Client " + theSockId.m_clientNumber + " Disconnected" + "\n";
+					string msg = "Client " + packet.m_clientNumber + " Disconnected" + "\n";
 					// Client n sits at index n - 1 because each accept appends in order; for
 					// example, client 3 is at index 2. The slot is nulled rather than removed so
 					// later indexes stay valid.
-					theSockId.m_currentSocket.Close();
-					mWorkerSocketList[theSockId.m_clientNumber - 1] = null;
+					packet.m_currentSocket.Close();
+					mWorkerSocketList[packet.m_clientNumber - 1] = null;
 
 					// Starts listening again so a new client can connect.
 					Connect();
@@ -291,11 +291,11 @@ namespace CommOp
                         {
                             if (this.HasPacingBetweenBytes)
                             {
-                                byte[] b = new byte[1];
+                                byte[] singleByte = new byte[1];
                                 for (int j = 0; j < count; j++)
                                 {
-                                    b[0] = data[j];
-                                    workerSocket.Send(b);
+                                    singleByte[0] = data[j];
+                                    workerSocket.Send(singleByte);
                                     global::System.Threading.Thread.Sleep(PacingBetweenBytes);
                                 }
                             }

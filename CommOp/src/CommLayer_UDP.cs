@@ -104,13 +104,13 @@ namespace CommOp
 			Array.Copy(buffer, offset, data, 0, count);
       if(this.HasPacingBetweenBytes)
       {
-        byte[] b = new byte[1];
+        byte[] singleByte = new byte[1];
         for(int i=0;i<count;i++)
         {
-          b[0] = data[i];
+          singleByte[0] = data[i];
           // With pacing, every byte goes in its own datagram, so the receiver sees count one-byte
           // datagrams.
-          mUdpClient.Send(b,1, mUdpData.Ip, mUdpData.OutPort);
+          mUdpClient.Send(singleByte,1, mUdpData.Ip, mUdpData.OutPort);
           System.Threading.Thread.Sleep(PacingBetweenBytes);
         }
       }

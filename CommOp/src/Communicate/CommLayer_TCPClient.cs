@@ -37,21 +37,21 @@ namespace CommOp.Communicate
 		{
 			// Sends one byte with the urgent flag; the peer gets it through its out-of-band
 			// receive, not the normal stream.
-			var ret = mClientSocket.Send(new [] { data }, SocketFlags.OutOfBand);
+			mClientSocket.Send(new [] { data }, SocketFlags.OutOfBand);
 		}
 
 		public override void Write(byte[] buffer, int offset, int count)
 		{
-			Stream sendStrem;
+			Stream sendStream;
 			// Once SwitchToTLS has succeeded, writes must go through the SslStream so they are
 			// encrypted.
 			if (TLSMode)
 			{
-				sendStrem = mSSLStream;
+				sendStream = mSSLStream;
 			}
 			else
 			{
-				sendStrem = mNetworkStream;
+				sendStream = mNetworkStream;
 			}
 
 			if (HasPacingBetweenBytes)
@@ -60,18 +60,18 @@ namespace CommOp.Communicate
 				// gives four one-byte writes and four pauses, including one after the last byte.
 				for (int i = 0; i < count; i++)
 				{
-					sendStrem.Write(buffer, offset + i, 1);
+					sendStream.Write(buffer, offset + i, 1);
 					System.Threading.Thread.Sleep(PacingBetweenBytes);
-					sendStrem.Flush();
+					sendStream.Flush();
 				}
 			}
 			else
 			{
-				sendStrem.Write(buffer, offset, count);
-				sendStrem.Flush();
+				sendStream.Write(buffer, offset, count);
+				sendStream.Flush();
 			}
 			
-			sendStrem.Flush();
+			sendStream.Flush();
 			// Counts the requested bytes once, after all writes have returned.
 			mDataSentInfo.AddData(count);
 		}
@@ -93,7 +93,7 @@ namespace CommOp.Communicate
 
 		public override void Open()
 		{
-			bool connected = Connect(Host, Port);
+			Connect(Host, Port);
 		}
 
 		private bool Connect(string Ip, int Port)
@@ -119,8 +119,8 @@ namespace CommOp.Communicate
 			}
 			catch(SocketException se)
 			{
-				string S = "\nConnection failed. Please make sure the server is running.\n" + se.Message;
-				MessageBox.Show(S);
+				string message = "\nConnection failed. Please make sure the server is running.\n" + se.Message;
+				MessageBox.Show(message);
 				ret				= false;
 			}
 			return ret;
@@ -238,11 +238,11 @@ namespace CommOp.Communicate
 				byte[] buffer				= new byte[1024];
 				if (TLSMode)
 				{
-					mSSLStream.BeginRead(buffer, 0, 1024, mCallBack, buffer);
+					mSSLStream.BeginRead(buffer, 0, buffer.Length, mCallBack, buffer);
 				}
 				else
 				{
-					mClientSocket.BeginReceive(buffer, 0, 1024, SocketFlags.None, mCallBack, buffer);
+					mClientSocket.BeginReceive(buffer, 0, buffer.Length, SocketFlags.None, mCallBack, buffer);
 				}
 			}
 			catch (SocketException se)
@@ -305,7 +305,7 @@ namespace CommOp.Communicate
 						// Zero bytes means the peer closed. Throwing 10054 routes this to the
 						// SocketException handler, which reports Disconnected.
 						mClientSocket.Close();
-						throw new SocketException(10054);
+						throw new SocketException((int)SocketError.ConnectionReset);
 					}
 				}
 			}
@@ -333,7 +333,7 @@ namespace CommOp.Communicate
 					mCallBackOOB = new AsyncCallback(OnDataReceivedOOB);
 				}
 				byte[] buffer				= new byte[1024];
-				mClientSocket.BeginReceive(buffer, 0, 1024, SocketFlags.OutOfBand, mCallBackOOB, buffer);
+				mClientSocket.BeginReceive(buffer, 0, buffer.Length, SocketFlags.OutOfBand, mCallBackOOB, buffer);
 			}
 			catch (SocketException )
 			{
@@ -364,7 +364,7 @@ namespace CommOp.Communicate
 				else
 				{
 					mClientSocket.Close();
-					throw new SocketException(10054);
+					throw new SocketException((int)SocketError.ConnectionReset);
 				}
 			}
 			catch(ObjectDisposedException )
@@ -373,7 +373,7 @@ namespace CommOp.Communicate
 			catch (SocketException se)
 			{
 				// 10022: the receive also ends, with no urgent byte, when normal data is waiting.
-				if (se.ErrorCode == 10022)
+				if (se.ErrorCode == (int)SocketError.InvalidArgument)
 				{
 					WaitForDataOOB();
 				}

@@ -147,9 +147,9 @@ namespace CommOp.Communicate
 					mWorkerCallBack = new AsyncCallback(OnDataReceived);
 				}
 
-				SocketPacket theSocPkt = new SocketPacket (soc, clientNumber);
-				soc.BeginReceive (theSocPkt.dataBuffer, 0, theSocPkt.dataBuffer.Length,
-					SocketFlags.None, mWorkerCallBack, theSocPkt);
+				SocketPacket packet = new SocketPacket (soc, clientNumber);
+				soc.BeginReceive (packet.dataBuffer, 0, packet.dataBuffer.Length,
+					SocketFlags.None, mWorkerCallBack, packet);
 			}
 			catch(SocketException se)
 			{
@@ -160,28 +160,28 @@ namespace CommOp.Communicate
 
 		public void OnDataReceived(IAsyncResult asyn)
 		{
-			SocketPacket theSockId = (SocketPacket)asyn.AsyncState ;
+			SocketPacket packet = (SocketPacket)asyn.AsyncState ;
 
 			try
 			{
-				int iRx  = theSockId.m_currentSocket.EndReceive (asyn);
-				if (iRx > 0)
+				int received  = packet.m_currentSocket.EndReceive (asyn);
+				if (received > 0)
 				{
 					// Both receive handlers replace mData, so it holds whichever read finished
 					// last.
-					this.mData = new byte[iRx];
-					System.Array.Copy( theSockId.dataBuffer, mData, iRx );
+					this.mData = new byte[received];
+					System.Array.Copy( packet.dataBuffer, mData, received );
 
 					// Raise the data received event
 					MyDataReceived(this, new DataReceivedEventArgs(mData));
 			
 					//Wait for more data from client
-					WaitForData(theSockId.m_currentSocket, theSockId.m_clientNumber);
+					WaitForData(packet.m_currentSocket, packet.m_clientNumber);
 				}
 				else
 				{
 					// If no bytes are received, the client has disconnected.
-					throw new SocketException( 10054 );
+					throw new SocketException( (int)SocketError.ConnectionReset );
 				}
 			}
 			catch (ObjectDisposedException objDisp)
@@ -190,9 +190,9 @@ namespace CommOp.Communicate
 			}
 			catch(SocketException se)
 			{
-				if ( se.ErrorCode == 10054 )
+				if ( se.ErrorCode == (int)SocketError.ConnectionReset )
 				{
-					string msg = "Client " + theSockId.m_clientNumber + " Disconnected" + "\n"; 
+					string msg = "Client " + packet.m_clientNumber + " Disconnected" + "\n"; 
 
 					// CloseSockets reports Disconnected before Connect reports Listening again.
 					CloseSockets();
@@ -217,9 +217,9 @@ namespace CommOp.Communicate
 					mWorkerCallBackOOB = new AsyncCallback(OnDataReceivedOOB );
 				}
 
-				SocketPacket theSocPkt = new SocketPacket (soc, clientNumber);
-				soc.BeginReceive (theSocPkt.dataBuffer, 0, theSocPkt.dataBuffer.Length,
-					SocketFlags.OutOfBand, mWorkerCallBackOOB, theSocPkt);
+				SocketPacket packet = new SocketPacket (soc, clientNumber);
+				soc.BeginReceive (packet.dataBuffer, 0, packet.dataBuffer.Length,
+					SocketFlags.OutOfBand, mWorkerCallBackOOB, packet);
 			}
 			catch (ObjectDisposedException)
 			{
@@ -234,15 +234,15 @@ namespace CommOp.Communicate
 
 		public void OnDataReceivedOOB( IAsyncResult asyn )
 		{
-			SocketPacket theSockId = (SocketPacket)asyn.AsyncState ;
+			SocketPacket packet = (SocketPacket)asyn.AsyncState ;
 
 			try
 			{
-				int iRx = theSockId.m_currentSocket.EndReceive (asyn);
-				if (iRx > 0)
+				int received = packet.m_currentSocket.EndReceive (asyn);
+				if (received > 0)
 				{
-					this.mData = new byte[iRx];
-					System.Array.Copy( theSockId.dataBuffer, mData, iRx );
+					this.mData = new byte[received];
+					System.Array.Copy( packet.dataBuffer, mData, received );
 
 					DataReceivedEventArgs eventArg = new DataReceivedEventArgs(mData);
 					eventArg.DataSourceDescription = "Out Of Band";
@@ -250,12 +250,12 @@ namespace CommOp.Communicate
 					MyDataReceived(this, eventArg);
 			
 					//Wait for more data from client
-					WaitForDataOOB(theSockId.m_currentSocket, theSockId.m_clientNumber);
+					WaitForDataOOB(packet.m_currentSocket, packet.m_clientNumber);
 				}
 				else
 				{
 					// If no bytes are received, the client has disconnected
-					throw new SocketException( 10054 );
+					throw new SocketException( (int)SocketError.ConnectionReset );
 				}
 			}
 			catch (ObjectDisposedException objDisp)
@@ -266,13 +266,13 @@ namespace CommOp.Communicate
 			{
 				// Only the normal-data handler closes and relistens on disconnect; this one stays
 				// quiet, so Connect runs once per disconnect.
-				if ( se.ErrorCode == 10054 )
+				if ( se.ErrorCode == (int)SocketError.ConnectionReset )
 				{
 				}
-				else if ( se.ErrorCode == 10022 )
+				else if ( se.ErrorCode == (int)SocketError.InvalidArgument )
 				{
 					// The receive also ends, with no urgent byte, when normal data is waiting.
-					WaitForDataOOB(theSockId.m_currentSocket, theSockId.m_clientNumber);
+					WaitForDataOOB(packet.m_currentSocket, packet.m_clientNumber);
 				}
 				else
 				{
