@@ -9,7 +9,7 @@ namespace CommOp
     /// <summary>
     /// I2C adapter on an FTDI FT232H, driven through FTDI's LibMPSSE-I2C library; the channel is
     /// chosen by its USB location id. It serves both I2C layers: the I2CAdapter members for
-    /// CommOp.Communicate.I2CLayer, and Open(location), SacnDevices, ReadI2cData and the byte
+    /// CommOp.Communicate.I2CLayer, and Open(location), ScanDevices, ReadI2cData and the byte
     /// writes for CommOp.I2CLayer.
     /// </summary>
     class FT232HI2C : I2CAdapter
@@ -69,7 +69,7 @@ namespace CommOp
             get { return mHandle != IntPtr.Zero; }
         }
 
-        public byte[] SacnDevices()
+        public byte[] ScanDevices()
         {
             return ScanDevices(0);
         }

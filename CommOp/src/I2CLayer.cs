@@ -56,9 +56,9 @@ namespace CommOp
 
         }
 
-        public byte[] SacnDevices()
+        public byte[] ScanDevices()
         {
-            return mDevice.SacnDevices();
+            return mDevice.ScanDevices();
         }
         
         public override void Open()

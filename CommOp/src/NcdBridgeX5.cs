@@ -54,16 +54,16 @@ namespace CommOp
         /// </summary>
         public override byte[] ScanDevices(byte port)
         {
-            ArrayList al = new ArrayList();
-            for (byte add = 0; add < 128; add++) {
-                I2CData d = new I2CData();
-                d.Port = port;
-                d.Address = add;
-                if (this.Write(d)) {
-                    al.Add(add);
+            ArrayList found = new ArrayList();
+            for (byte address = 0; address < 128; address++) {
+                I2CData probe = new I2CData();
+                probe.Port = port;
+                probe.Address = address;
+                if (this.Write(probe)) {
+                    found.Add(address);
                 }
             }
-            return (byte[]) al.ToArray(typeof (byte));
+            return (byte[]) found.ToArray(typeof (byte));
         }
 
         public override bool Open(I2CLinkData data)
@@ -118,11 +118,10 @@ namespace CommOp
         public override bool Write(I2CData i2cData)
         {
             bool blnSucess = false;
-            int count = 0;
-            byte[] b = i2cData.GetBuffer();
+            byte[] payload = i2cData.GetBuffer();
             int length = 0;
-            if (b!=null)
-                length = b.Length;
+            if (payload!=null)
+                length = payload.Length;
             
             byte address = i2cData.Address;         
 
@@ -144,7 +143,7 @@ namespace CommOp
             // The payload fills positions 4 to 3+length, which sit just before the trailing 0.
             for (int i = 0; i < length; i++)
             {
-                data[4 + i] = b[i];
+                data[4 + i] = payload[i];
             }
             this.WriteBytesAPI(data);
             DataSentEventArgs args = new DataSentEventArgs(i2cData.Content);

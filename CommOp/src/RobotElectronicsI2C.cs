@@ -98,8 +98,8 @@ namespace CommOp
             // GetBuffer gives null for empty content, so no zero-length array gets past here.
             if (data == null)
             {
-                MessageArgs s = new MessageArgs("Do NOT support send zero length data!");
-                this.OnErrorMsg(this, s);
+                MessageArgs msg = new MessageArgs("Do NOT support send zero length data!");
+                this.OnErrorMsg(this, msg);
                 return blnSucess;
             }
 
