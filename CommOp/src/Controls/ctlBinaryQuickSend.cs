@@ -184,14 +184,10 @@ namespace CommOp.Controls
 		#region private methods
 		bool UpdateData()
 		{
-			bool flag = false;
-
 			mData.Content = GetInstanceData(true);
 			mData.Format = cmbShowFormat.SelectedIndex == 0 ? emViewFormat.Hex : emViewFormat.Dec;
 
-			flag = mData.Content != null;
-
-			return flag;
+			return mData.Content != null;
 		}
 
 
@@ -280,18 +276,18 @@ namespace CommOp.Controls
 		{
 			emViewFormat format = cmbShowFormat.SelectedIndex == 0 ? emViewFormat.Hex : emViewFormat.Dec;
 			string content = txtQuickSend.Text;
-			byte[] tmp = new byte[0];
+			byte[] bytes = new byte[0];
 			switch (format)
 			{
 				case emViewFormat.Dec:
-					tmp = GetDecByte(content);
+					bytes = GetDecByte(content);
 					break;
 				case emViewFormat.Hex:
-					tmp = GetHexByte(content);
+					bytes = GetHexByte(content);
 					break;
 			}
 
-			return tmp;
+			return bytes;
 		}
 
 		private byte[] GetHexByte(string hexStr)
@@ -301,8 +297,7 @@ namespace CommOp.Controls
                 // Any parse error is turned into null. Callers treat null as invalid input and
                 // never send it.
                 mElement.Parse(hexStr, true);
-				byte[] returnByte = mElement.GetAllData();
-				return returnByte;
+				return mElement.GetAllData();
 			}
 			catch (Exception)
 			{
@@ -315,8 +310,7 @@ namespace CommOp.Controls
 			try
 			{
                 mElement.Parse(decStr, false);
-				byte[] returnByte = mElement.GetAllData();
-				return returnByte;
+				return mElement.GetAllData();
 			}
 			catch(Exception)
 			{
@@ -372,11 +366,10 @@ namespace CommOp.Controls
 		/// </summary>
 		private void ProcessList()
 		{
-			CommonData temp = this.mInstanceDataList[mInstancePt];
+			CommonData entry = this.mInstanceDataList[mInstancePt];
 
-			this.cmbShowFormat.Text = (temp == null) ? this.cmbShowFormat.Text : temp.Format.ToString();
-			string str = (temp == null) ? this.txtQuickSend.Text : temp.GetViewString();
-			var value = temp == null ? emViewFormat.Text : temp.Format;
+			this.cmbShowFormat.Text = (entry == null) ? this.cmbShowFormat.Text : entry.Format.ToString();
+			string str = (entry == null) ? this.txtQuickSend.Text : entry.GetViewString();
 
 			this.txtQuickSend.Text = str;
 			this.txtQuickSend.SelectionStart = 0;
@@ -424,7 +417,7 @@ namespace CommOp.Controls
 					{
                         // Copy the match first, because the shift below overwrites slot i when j
                         // equals i.
-                        CommonData tmp = (CommonData)mInstanceDataList[i].Copy();
+                        CommonData match = (CommonData)mInstanceDataList[i].Copy();
 
 						// Move entries 0 to i-1 down one slot so the match can go to the top.
 						// Entries after slot i keep their places.
@@ -432,7 +425,7 @@ namespace CommOp.Controls
 						{
 							mInstanceDataList[j] = (CommonData)mInstanceDataList[j - 1].Copy();
 						}
-						mInstanceDataList[0] = (CommonData)tmp.Copy();
+						mInstanceDataList[0] = (CommonData)match.Copy();
 
 						return ;
 					}
@@ -459,12 +452,12 @@ namespace CommOp.Controls
 			base.Refresh();
 
 			// 找到末尾，然后统计是否找到空处了
-			int cc = 0;
+			int firstEmpty = 0;
 			for (int i = 0; i < this.mInstanceDataList.Length; i++)
 			{
 				if (mInstanceDataList[i] == null)
 				{
- 					cc = i;
+ 					firstEmpty = i;
 					break ;
 				}
 			}

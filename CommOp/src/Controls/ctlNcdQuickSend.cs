@@ -40,40 +40,40 @@ namespace CommOp.Controls
         {
             get
             {
-                NCDQuickSendControlData obj = new NCDQuickSendControlData();
-                obj.AddToList = chkAddToList.Checked;
-                obj.ApiMode = chkAPI.Checked;
-                obj.Rate = (int)numRate.Value;
+                NCDQuickSendControlData controlData = new NCDQuickSendControlData();
+                controlData.AddToList = chkAddToList.Checked;
+                controlData.ApiMode = chkAPI.Checked;
+                controlData.Rate = (int)numRate.Value;
 
                 if (ValidContent)
                 {
                     // Stores the raw bytes without the API frame. ApiMode is saved separately, so
                     // restoring the settings wraps the bytes once, not twice.
-                    byte[] bs = CommonData.GetBytesFromDecString(txtQuickSend.Text);
+                    byte[] bytes = CommonData.GetBytesFromDecString(txtQuickSend.Text);
 
                     CommonData cd = new CommonData();
                     cd.Comments = "NCD Data";
                     cd.Name = "Ncd Command";
-                    cd.Content = bs;
+                    cd.Content = bytes;
                     cd.Format = emViewFormat.Dec;
-                    obj.CommonData = cd;
+                    controlData.CommonData = cd;
                 }
 
                
                
-                return obj;
+                return controlData;
             }
             set
             {
                 if (value == null) return;
                 // Throws if the value is not NCDQuickSendControlData.
-                NCDQuickSendControlData obj = (NCDQuickSendControlData)value;
+                NCDQuickSendControlData controlData = (NCDQuickSendControlData)value;
 
-                chkAddToList.Checked = obj.AddToList;
-                chkAPI.Checked = obj.ApiMode;
-                numRate.Value = obj.Rate;
+                chkAddToList.Checked = controlData.AddToList;
+                chkAPI.Checked = controlData.ApiMode;
+                numRate.Value = controlData.Rate;
                
-                this.Data = obj.CommonData;
+                this.Data = controlData.CommonData;
             }
         }
 
@@ -82,17 +82,17 @@ namespace CommOp.Controls
             get
             {
                 // Any parse exception counts as invalid content.
-                bool isD = false;
+                bool isValid = false;
                 try
                 {
-                    byte[] bs = CommonData.GetBytesFromDecString(txtQuickSend.Text);
-                    isD = true;
+                    byte[] bytes = CommonData.GetBytesFromDecString(txtQuickSend.Text);
+                    isValid = true;
                 }
                 catch
                 {
-                    isD = false;
+                    isValid = false;
                 }
-                return isD;
+                return isValid;
             }
         }
 
@@ -127,28 +127,28 @@ namespace CommOp.Controls
         {
             get
             {
-                byte[] bs = CommonData.GetBytesFromDecString(txtQuickSend.Text);
+                byte[] bytes = CommonData.GetBytesFromDecString(txtQuickSend.Text);
 
                 if (chkAPI.Checked)
                 {
                     // API frame layout is 0xAA, payload length, payload, checksum. For payload
-                    // {254, 1} the frame is {0xAA, 2, 254, 1, cs}, five bytes. The length byte
-                    // holds only 0-255.
-                    byte[] t = new byte[bs.Length + 3];
-                    t[0] = 0xaa;
-                    t[1] = (byte)bs.Length;
-                    Array.Copy(bs, 0, t, 2, bs.Length);
+                    // {254, 1} the frame is {0xAA, 2, 254, 1, checkSum}, five bytes. The length
+                    // byte holds only 0-255.
+                    byte[] frame = new byte[bytes.Length + 3];
+                    frame[0] = 0xaa;
+                    frame[1] = (byte)bytes.Length;
+                    Array.Copy(bytes, 0, frame, 2, bytes.Length);
                     // The checksum is taken over the whole frame while its last slot is still
                     // zero, and only its first byte is used.
-                    byte cs = ByteLib.CheckSum_A_B(t)[0];
-                    t[bs.Length + 2] = cs;
-                    bs = t;
+                    byte checkSum = ByteLib.CheckSum_A_B(frame)[0];
+                    frame[bytes.Length + 2] = checkSum;
+                    bytes = frame;
                 }
 
                 CommonData cd = new CommonData();
                 cd.Comments = "NCD Data";
                 cd.Name = "Ncd Command";
-                cd.Content = bs;
+                cd.Content = bytes;
                 cd.Format = emViewFormat.Dec;
                 return cd;
             }

@@ -79,8 +79,6 @@ namespace CommOp.Controls
                 QuickSendListControlData data = (QuickSendListControlData)value;
                 if (data != null)
                 {
-
-                    data = (QuickSendListControlData)value;
                     // Tabs and panels are both emptied so the index pairing starts again from
                     // zero.
                     tabCtrlPage.TabPages.Clear();
@@ -134,7 +132,7 @@ namespace CommOp.Controls
 
 
         bool mIsSendEnable = false;
-        TabPage tabpage = null;
+        TabPage mDragPage = null;
         /// <summary>
         /// Parallel to tabCtrlPage.TabPages: mPanels[i] is the panel for tab i. The panels are not
         /// placed inside the tab pages. Only the selected one is hosted in panelQuickSend.
@@ -330,11 +328,7 @@ namespace CommOp.Controls
             TabPage page = GetTabPageByTab(pt);
             // Null when the press is not on a tab header, so MouseMove only starts a drag from a
             // header.
-            tabpage = page;
-            if (page != null)
-            {
-                tabpage = page;
-            }
+            mDragPage = page;
         }
 
         private void tabCtrlPage_DragOver(object sender, DragEventArgs e)
@@ -348,8 +342,8 @@ namespace CommOp.Controls
             {
                 if (e.Data.GetDataPresent(typeof(TabPage)))
                 {
-                    TabPage tp = (TabPage)e.Data.GetData(typeof(TabPage));
-                    int oldIndex = FindIndex(tp);
+                    TabPage draggedPage = (TabPage)e.Data.GetData(typeof(TabPage));
+                    int oldIndex = FindIndex(draggedPage);
                     int newIndex = FindIndex(page);
                     // Dropping a tab back on itself is refused.
                     if (oldIndex != newIndex)
@@ -384,8 +378,8 @@ namespace CommOp.Controls
             TabPage retPage = null;
             for (int i = 0; i < tabCtrlPage.TabPages.Count; i++)
             {
-                Rectangle recr = tabCtrlPage.GetTabRect(i);
-                if (recr.Contains(pt))
+                Rectangle tabRect = tabCtrlPage.GetTabRect(i);
+                if (tabRect.Contains(pt))
                 {
                     retPage = tabCtrlPage.TabPages[i];
                     break;
@@ -410,10 +404,10 @@ namespace CommOp.Controls
 
         private void tabCtrlPage_MouseMove(object sender, MouseEventArgs e)
         {
-            if (tabpage != null && e.Button == MouseButtons.Left)
+            if (mDragPage != null && e.Button == MouseButtons.Left)
             {
                 // DoDragDrop does not return until the drag ends.
-                tabCtrlPage.DoDragDrop(tabpage, DragDropEffects.All);
+                tabCtrlPage.DoDragDrop(mDragPage, DragDropEffects.All);
             }
         }
 
@@ -426,8 +420,8 @@ namespace CommOp.Controls
             {
                 if (e.Data.GetDataPresent(typeof(TabPage)))
                 {
-                    TabPage tp = (TabPage)e.Data.GetData(typeof(TabPage));
-                    int oldIndex = FindIndex(tp);
+                    TabPage draggedPage = (TabPage)e.Data.GetData(typeof(TabPage));
+                    int oldIndex = FindIndex(draggedPage);
                     int newIndex = FindIndex(page);
 
                     if (oldIndex != newIndex)
@@ -437,28 +431,29 @@ namespace CommOp.Controls
                         // re-hosting panels for those passing indexes. It is hooked back up after
                         // the dragged tab is selected again.
                         tabCtrlPage.SelectedIndexChanged -= new EventHandler(tabCtrlPage_SelectedIndexChanged);
-                        ArrayList temp1 = new ArrayList();
-                        ArrayList temp2 = new ArrayList();
+                        ArrayList pages = new ArrayList();
+                        ArrayList panels = new ArrayList();
                         for (int i = 0; i < tabCtrlPage.TabPages.Count; i++)
                         {
                             if (i != oldIndex)
                             {
-                                temp1.Add(tabCtrlPage.TabPages[i]);
-                                temp2.Add(mPanels[i]);
+                                pages.Add(tabCtrlPage.TabPages[i]);
+                                panels.Add(mPanels[i]);
                             }
                         }
-                        // newIndex was taken from the full list, and tp has already been removed.
-                        // Inserting at newIndex leaves tp at the drop position. With tabs A B C D,
-                        // dragging A onto C gives B C A D. Dragging D onto B gives A D B C.
-                        temp1.Insert(newIndex, tp);
+                        // newIndex was taken from the full list, and draggedPage has already been
+                        // removed. Inserting at newIndex leaves draggedPage at the drop position.
+                        // With tabs A B C D, dragging A onto C gives B C A D. Dragging D onto B
+                        // gives A D B C.
+                        pages.Insert(newIndex, draggedPage);
                         // Read before mPanels is cleared on the next line. Panels are moved in the
                         // same way as tabs so both lists keep the same order.
-                        temp2.Insert(newIndex, mPanels[oldIndex]);
+                        panels.Insert(newIndex, mPanels[oldIndex]);
                         mPanels.Clear();
-                        mPanels.AddRange(temp2);
+                        mPanels.AddRange(panels);
                         tabCtrlPage.TabPages.Clear();
-                        tabCtrlPage.TabPages.AddRange((TabPage[])temp1.ToArray(typeof(TabPage)));
-                        tabCtrlPage.SelectedTab = tp;
+                        tabCtrlPage.TabPages.AddRange((TabPage[])pages.ToArray(typeof(TabPage)));
+                        tabCtrlPage.SelectedTab = draggedPage;
                         tabCtrlPage.SelectedIndexChanged += new EventHandler(tabCtrlPage_SelectedIndexChanged);
                     }
                 }
@@ -467,15 +462,15 @@ namespace CommOp.Controls
 
         private void btnLoad_Click(object sender, EventArgs e)
         {
-            OpenFileDialog openFileDialog1 = new OpenFileDialog();
-            openFileDialog1.DefaultExt = "qsp";
-            openFileDialog1.Filter = "Quick Send Panel List (*.qsp)|*.qsp|All Files(*.*)|*.*";
-            if (openFileDialog1.ShowDialog() == DialogResult.OK)
+            OpenFileDialog openDialog = new OpenFileDialog();
+            openDialog.DefaultExt = "qsp";
+            openDialog.Filter = "Quick Send Panel List (*.qsp)|*.qsp|All Files(*.*)|*.*";
+            if (openDialog.ShowDialog() == DialogResult.OK)
             {
                 QuickSendListControlData data = new QuickSendListControlData();
                 // The current list is replaced only when the file loads. On failure the tabs stay
                 // as they were.
-                if (data.Load(openFileDialog1.FileName))
+                if (data.Load(openDialog.FileName))
                 {
                     ControlData = data;
                 }
@@ -488,13 +483,13 @@ namespace CommOp.Controls
 
         private void btnSave_Click(object sender, EventArgs e)
         {
-            SaveFileDialog saveFileDialog1 = new SaveFileDialog();
-            saveFileDialog1.DefaultExt = "qsp";
-            saveFileDialog1.Filter = "Quick Send Panel List (*.qsp)|*.qsp|All Files(*.*)|*.*";
-            if (saveFileDialog1.ShowDialog() == DialogResult.OK)
+            SaveFileDialog saveDialog = new SaveFileDialog();
+            saveDialog.DefaultExt = "qsp";
+            saveDialog.Filter = "Quick Send Panel List (*.qsp)|*.qsp|All Files(*.*)|*.*";
+            if (saveDialog.ShowDialog() == DialogResult.OK)
             {
                 // Saves a fresh snapshot of the tabs as they are now.
-                if (!((QuickSendListControlData)ControlData).Save(saveFileDialog1.FileName))
+                if (!((QuickSendListControlData)ControlData).Save(saveDialog.FileName))
                 {
                     MessageBox.Show("Save File Error!");
                 }

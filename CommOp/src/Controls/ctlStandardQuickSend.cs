@@ -91,7 +91,7 @@ namespace CommOp.Controls
                     chkAddToList.Checked = tempData.AddToList;
                     chkCheckSum.Checked = tempData.CheckSum;
                     chkClear.Checked = tempData.Clear;
-                    numRate.Value = (decimal)tempData.Rate;
+                    numRate.Value = tempData.Rate;
                     Data = tempData.CommonData;
                 }
                 else
@@ -240,17 +240,17 @@ namespace CommOp.Controls
         {
             // The history records the content before a checksum is appended.
             TraceContent(senddata);
-            var temp = (CommonData)senddata.Copy();
-            temp.Content = ProcessDataByOptions(senddata.Content);
+            var dataToSend = (CommonData)senddata.Copy();
+            dataToSend.Content = ProcessDataByOptions(senddata.Content);
             if (Config.Options.UseTimeStamp)
             {
-                temp.Comments = DateTime.Now.ToLongTimeString();
+                dataToSend.Comments = DateTime.Now.ToLongTimeString();
             }
 
             // The counter is static and shared by every instance of this panel. For example, 42
             // gives "Send00042".
-            temp.Name = string.Format("Send{0:D5}", SendDataCount++);
-            Send(this, new SendDataEventArgs(temp));
+            dataToSend.Name = string.Format("Send{0:D5}", SendDataCount++);
+            Send(this, new SendDataEventArgs(dataToSend));
         }
 
         private byte[] ProcessDataByOptions(byte[] data)
@@ -261,9 +261,9 @@ namespace CommOp.Controls
             {
                 // The checksum is computed over the full content, including any appended return,
                 // and is added after it.
-                byte[] CheckSum = ByteLib.CheckSum((byte[])alSendData.ToArray(typeof(byte)),
+                byte[] checkSum = ByteLib.CheckSum((byte[])alSendData.ToArray(typeof(byte)),
                     mConfig.Options.CheckSumMethod);
-                alSendData.AddRange(CheckSum);
+                alSendData.AddRange(checkSum);
             }
             
             return (byte[])alSendData.ToArray(typeof(byte));
@@ -301,7 +301,7 @@ namespace CommOp.Controls
                 return mData.Content;
             }
 
-            string temp = txtQuickSend.Text;
+            string text = txtQuickSend.Text;
             byte[] sendData = new byte[0];
 
             switch (showFormat)
@@ -310,15 +310,15 @@ namespace CommOp.Controls
                     // The return is appended only for Text format and only when isRaw is false.
                     if (chkAddReturn.Checked && !isRaw)
                     {
-                        temp += "\r";
+                        text += "\r";
                     }
-                    sendData = CommonData.GetBytesFromTextString(temp, mConfig.Options.GetCRString());
+                    sendData = CommonData.GetBytesFromTextString(text, mConfig.Options.GetCRString());
                     break;
                 case emViewFormat.Dec:
-                    sendData = CommonData.GetBytesFromDecString(temp);
+                    sendData = CommonData.GetBytesFromDecString(text);
                     break;
                 case emViewFormat.Hex:
-                    sendData = CommonData.GetBytesFromHexString(temp);
+                    sendData = CommonData.GetBytesFromHexString(text);
                     break;
             }
             return sendData;
@@ -326,17 +326,15 @@ namespace CommOp.Controls
 
         private void RefreshComboBox()
         {
-            int selectIdx = (int)(mData.Format);
-            cmbShowFormat.SelectedIndex = selectIdx;
+            cmbShowFormat.SelectedIndex = (int)(mData.Format);
         }
 
         private void cmbShowFormat_SelectedIndexChanged(object sender, EventArgs e)
         {
-            // Indexes 3 and 4 are FILE and COM Status in the combo items. When the user leaves Dec
-            // or Hex for a text format and the current text does not parse, the old selection is
-            // restored.
-            if (cmbShowFormat.SelectedIndex != 3 && 
-                cmbShowFormat.SelectedIndex != 4 &&
+            // When the user leaves Dec or Hex for a text format and the current text does not
+            // parse, the old selection is restored.
+            if (cmbShowFormat.SelectedIndex != (int)emViewFormat.File && 
+                cmbShowFormat.SelectedIndex != (int)emViewFormat.ComStatus &&
                 (mData.Format == emViewFormat.Dec || mData.Format == emViewFormat.Hex) && 
                 !CheckInstanceInputValid())
             {
@@ -384,7 +382,6 @@ namespace CommOp.Controls
             CommonData instanceData = mInstanceDataList[mInstancePt];
             cmbShowFormat.Text = instanceData == null ? cmbShowFormat.Text : instanceData.Format.ToString();
             string showText = instanceData == null ? txtQuickSend.Text : instanceData.GetViewString() ;
-            emViewFormat showFormat = (instanceData == null) ? emViewFormat.Text : instanceData.Format;
             txtQuickSend.Text = showText;
             ctlFilename1.Filename = instanceData == null ? ctlFilename1.Filename : instanceData.Filename;
             txtQuickSend.SelectionStart = 0;
@@ -397,13 +394,12 @@ namespace CommOp.Controls
         #region Events
         private void txtQuickSend_KeyDown(object sender, KeyEventArgs e)
         {
-            // Key values 38 and 40 are the Up and Down arrow keys, so Ctrl+Up and Ctrl+Down step
-            // through the history.
-            if (e.Control && e.KeyValue == 38)
+            // Ctrl+Up and Ctrl+Down step through the history.
+            if (e.Control && e.KeyValue == (int)Keys.Up)
             {
                 GoToPrev();
             }
-            if (e.Control && e.KeyValue == 40)
+            if (e.Control && e.KeyValue == (int)Keys.Down)
             {
                 GotoNext();
             }
@@ -418,9 +414,9 @@ namespace CommOp.Controls
                 // The code takes the character just before the caret to be the line break that
                 // Enter already inserted. It removes that break so it is neither shown nor sent,
                 // then sends the remaining text.
-                string temp = txtQuickSend.Text;
+                string text = txtQuickSend.Text;
                 int position = txtQuickSend.SelectionStart;
-                txtQuickSend.Text = temp.Remove(position - 1, 1);
+                txtQuickSend.Text = text.Remove(position - 1, 1);
                 txtQuickSend.SelectionStart = txtQuickSend.Text.Length;
                 SendData();
             }
@@ -441,12 +437,12 @@ namespace CommOp.Controls
                 if( mInstanceDataList[i] != null && 
                     mInstanceDataList[i].GetViewString() == data.GetViewString())
                 {
-                    CommonData temp = (CommonData)mInstanceDataList[i].Copy();
+                    CommonData match = (CommonData)mInstanceDataList[i].Copy();
                     for( int j=i; j>0; j--)
                     {
                         mInstanceDataList[j] = (CommonData)mInstanceDataList[j-1].Copy();
                     }
-                    mInstanceDataList[0] = (CommonData)temp.Copy();
+                    mInstanceDataList[0] = (CommonData)match.Copy();
 
                     return;
                 }
@@ -467,8 +463,8 @@ namespace CommOp.Controls
         private void GoToPrev()
         {
             mInstancePt++;
-            // The pointer is clamped to the last slot, TraceCount - 1.
-            mInstancePt = mInstancePt > 9 ? 9 : mInstancePt;
+            // The pointer is clamped to the last slot.
+            mInstancePt = mInstancePt > TraceCount - 1 ? TraceCount - 1 : mInstancePt;
             ProcessList();
         }
 
@@ -515,10 +511,9 @@ namespace CommOp.Controls
 
         private bool IsTxtEditMode(emViewFormat format)
         {
-            bool ret = (format == emViewFormat.Dec ||
-                        format == emViewFormat.Hex ||
-                        format == emViewFormat.Text);
-            return ret;
+            return (format == emViewFormat.Dec ||
+                    format == emViewFormat.Hex ||
+                    format == emViewFormat.Text);
         }
 
         #region Check Changed
