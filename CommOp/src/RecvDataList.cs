@@ -69,9 +69,9 @@ namespace CommOp
             this.Text = "Receive Data List";
 
             string[] headerStrings = CommOp.Data.ReceivedData.GetHeaderStrings();
-            foreach (string str in headerStrings)
+            foreach (string header in headerStrings)
             {
-                lvData.Columns.Add(str, 100);
+                lvData.Columns.Add(header, 100);
             }
 
             mMyListView.FillList();
@@ -126,8 +126,8 @@ namespace CommOp
             {
                 CommonData dataItem = (CommonData)mMyListView.DataList.GetItem(index);
                 // A copy is queued, not the listed item itself.
-                CommonData tempData = (CommonData)dataItem.Copy();
-                mOwner.AddToSendDataList(tempData);
+                CommonData copy = (CommonData)dataItem.Copy();
+                mOwner.AddToSendDataList(copy);
             }
 
             // Fires once after all selected items are queued.
@@ -179,15 +179,15 @@ namespace CommOp
 
         private void SaveToFile()
         {
-            SaveFileDialog saveFileDialog1 = new SaveFileDialog();
-            saveFileDialog1.InitialDirectory = HelpFunction.GetCurrentPath();
-            saveFileDialog1.Filter = "Received Data Setting files (*.rds)|*.rds|All files (*.*)|*.*";
-            saveFileDialog1.FilterIndex = 0;
-            saveFileDialog1.RestoreDirectory = true;
+            SaveFileDialog saveFileDialog = new SaveFileDialog();
+            saveFileDialog.InitialDirectory = HelpFunction.GetCurrentPath();
+            saveFileDialog.Filter = "Received Data Setting files (*.rds)|*.rds|All files (*.*)|*.*";
+            saveFileDialog.FilterIndex = 0;
+            saveFileDialog.RestoreDirectory = true;
 
-            if (saveFileDialog1.ShowDialog() == DialogResult.OK)
+            if (saveFileDialog.ShowDialog() == DialogResult.OK)
             {
-                string fileName = saveFileDialog1.FileName;
+                string fileName = saveFileDialog.FileName;
                 mMyListView.SaveToFile(fileName);
             }
         }

@@ -66,12 +66,12 @@ namespace CommOp
 		private void SymbolEditor_Load(object sender, System.EventArgs e)
 		{
             helpProviderEditSymbol.HelpNamespace = CommOp.HelpFunction.GetHelpPath();
-			string temp	= Convert.ToString(mAsciiData.id,16).ToUpper();
+			string hexText	= Convert.ToString(mAsciiData.id,16).ToUpper();
 
 			// Pads the hex code to two digits. For example, id 10 gives "A" and then "0A", while
 			// id 16 gives "10" unchanged.
-			temp		= mAsciiData.id<16?"0"+temp:temp;
-			hexCode.Text=temp;
+			hexText		= mAsciiData.id<16?"0"+hexText:hexText;
+			hexCode.Text=hexText;
 			labelSym.Text=Convert.ToChar(mAsciiData.id).ToString();
 
 
@@ -84,7 +84,7 @@ namespace CommOp
 		{
 			// RefreshControls sets Checked back to the value just stored, so the box does not
 			// change again and this handler does not loop.
-			mAsciiData.Symbol.UseSymbol=checkBoxUseSym.Checked?true:false;
+			mAsciiData.Symbol.UseSymbol=checkBoxUseSym.Checked;
 			RefreshControls();
 		}
 		

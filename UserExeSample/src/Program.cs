@@ -18,32 +18,32 @@ namespace UserExeSample
  
                  // Only the first field selects the action. Any text after the second comma is
                  // ignored, and a line with no comma leaves one field.
-                 string[] getstr = readMessage.Split(',');
+                 string[] fields = readMessage.Split(',');
 
-                if (getstr[0] == "DataReceived")
+                if (fields[0] == "DataReceived")
                 {
 
                     // When the line has no second field, the index throws and the catch below
                     // swallows it, so nothing is printed.
-                    Console.WriteLine(getstr[1]);
+                    Console.WriteLine(fields[1]);
 
                 }
 
-                 if (getstr[0] == "Start")
+                 if (fields[0] == "Start")
                  {
                     
                      Console.WriteLine(ascii_to_hex("Start"));
                  }
-                 if (getstr[0] == "Resume")
+                 if (fields[0] == "Resume")
                  {
                    
                      Console.WriteLine(ascii_to_hex("Resume"));
                  }
-                 if (getstr[0] == "Pause")
+                 if (fields[0] == "Pause")
                  {
                      Console.WriteLine(ascii_to_hex("Pause"));
                  }
-                 if (getstr[0] == "Loop")
+                 if (fields[0] == "Loop")
                  {
         
                  }
@@ -75,11 +75,11 @@ namespace UserExeSample
  
             ArrayList buf = new ArrayList();
             //37 37 37 0D 0A
-            string[] buffer = str.Split(new char[] { ' ' },
+            string[] tokens = str.Split(new char[] { ' ' },
             StringSplitOptions.RemoveEmptyEntries);
-            foreach (string arraybytes in buffer)
+            foreach (string token in tokens)
             {
-                buf.Add(Convert.ToByte(arraybytes, 16));
+                buf.Add(Convert.ToByte(token, 16));
             }
 
             System.Text.Encoding encoding = System.Text.Encoding.GetEncoding("iso-8859-1");

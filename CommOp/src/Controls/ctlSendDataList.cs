@@ -83,17 +83,17 @@ namespace CommOp.Controls
         /// </summary>
         private void AddNewPage()
         {
-            CommOp.Controls.frmAddPage page = new CommOp.Controls.frmAddPage();
-            if (page.ShowDialog() == DialogResult.OK)
+            CommOp.Controls.frmAddPage form = new CommOp.Controls.frmAddPage();
+            if (form.ShowDialog() == DialogResult.OK)
             {
                 // Both lists are extended before SelectedIndex changes, because the change raises
                 // SelectedIndexChanged, which reads TabDataList for the new tab.
                 BaseList list = new BaseList();
-                this.tabCtrlPage.TabPages.Add(page.PageName);
+                this.tabCtrlPage.TabPages.Add(form.PageName);
                 base.mConfig.TabDataList.Add(list);
                 // A new page has only a bare file name as its tag, for example "Page1" becomes
                 // "Page1.sds". Names already ending in .sds or .txt are kept as they are.
-                base.mConfig.FileTagList.Add(this.TrimSendDataFileName(page.PageName));
+                base.mConfig.FileTagList.Add(this.TrimSendDataFileName(form.PageName));
                 this.tabCtrlPage.SelectedIndex = this.tabCtrlPage.TabPages.Count - 1;
             }
         }
@@ -125,12 +125,12 @@ namespace CommOp.Controls
                 // The list and its tag are added before the tab, for the same reason as in
                 // AddNewPage. Nothing is added when loading fails.
                 base.mConfig.TabDataList.Add(list);
-                string str = ProcessPath(filename);
-                base.mConfig.FileTagList.Add(str);
+                string fileTag = ProcessPath(filename);
+                base.mConfig.FileTagList.Add(fileTag);
                 // The tab title is the text after the last backslash. A name without one gives
                 // LastIndexOf -1, so the whole string is used.
-                string str2 = filename.Substring(filename.LastIndexOf(@"\") + 1);
-                this.tabCtrlPage.TabPages.Add(str2);
+                string tabTitle = filename.Substring(filename.LastIndexOf(@"\") + 1);
+                this.tabCtrlPage.TabPages.Add(tabTitle);
                 this.tabCtrlPage.SelectedIndex = this.tabCtrlPage.TabPages.Count - 1;
             }
             else
@@ -181,7 +181,7 @@ namespace CommOp.Controls
         /// </summary>
         private bool SendSelectedItem()
         {
-            bool flag = false;
+            bool sent = false;
             int id = HelpFunction.GetSingleSelectId(this.sendDataList);
             if ((id != -1) && (id < this.mDataListView.DataList.GetItemCount()))
             {
@@ -202,15 +202,15 @@ namespace CommOp.Controls
                 }
                 else if (data is CommonData)
                 {
-                    CommonData data2 = data as CommonData;
-                    if ((data2.Format != emViewFormat.WaitPeriod) && (data2.Format != emViewFormat.WaitTime))
+                    CommonData commonData = data as CommonData;
+                    if ((commonData.Format != emViewFormat.WaitPeriod) && (commonData.Format != emViewFormat.WaitTime))
                     {
-                        this.Send(this, new SendDataEventArgs(data2));
-                        flag = true;
+                        this.Send(this, new SendDataEventArgs(commonData));
+                        sent = true;
                     }
                 }
             }
-            return flag;
+            return sent;
         }
 
         /// <summary>
@@ -298,8 +298,8 @@ namespace CommOp.Controls
             dialog.RestoreDirectory = true;
             if (dialog.ShowDialog() == DialogResult.OK)
             {
-                string str = dialog.FileName;
-                this.mDataListView.SaveToFile(str);
+                string fileName = dialog.FileName;
+                this.mDataListView.SaveToFile(fileName);
                 // Tab 0 is written to the file but keeps no file tag, so only other tabs get a new
                 // title and tag.
                 if (this.tabCtrlPage.SelectedIndex != 0)
@@ -307,11 +307,11 @@ namespace CommOp.Controls
                     // The title drops the start folder prefix. A file saved in another folder
                     // shows its full path as the title. The tag stores the absolute path, not the
                     // ProcessPath form.
-                    string str2 = dialog.InitialDirectory + @"\";
-                    this.tabCtrlPage.SelectedTab.Text = dialog.FileName.Replace(str2, string.Empty);
+                    string folderPrefix = dialog.InitialDirectory + @"\";
+                    this.tabCtrlPage.SelectedTab.Text = dialog.FileName.Replace(folderPrefix, string.Empty);
                     if (this.tabCtrlPage.SelectedIndex > 0)
                     {
-                        base.mConfig.FileTagList[this.tabCtrlPage.SelectedIndex - 1] = str;
+                        base.mConfig.FileTagList[this.tabCtrlPage.SelectedIndex - 1] = fileName;
                     }
                 }
             }
@@ -326,10 +326,10 @@ namespace CommOp.Controls
             for (int i = 1; i < this.tabCtrlPage.TabPages.Count; i++)
             {
                 string path = (string) base.mConfig.FileTagList[i - 1];
-                string str2 = Path.GetFileName(path);
+                string fileName = Path.GetFileName(path);
                 this.mDataListView.DataList = (BaseList) base.mConfig.TabDataList[i - 1];
                 this.mDataListView.SaveToFile(path);
-                this.tabCtrlPage.TabPages[i].Text = str2;
+                this.tabCtrlPage.TabPages[i].Text = fileName;
             }
             this.mDataListView.DataList = this.GetCurrentList();
         }
@@ -339,16 +339,16 @@ namespace CommOp.Controls
             // The dialog edits a copy, so Cancel leaves the stored list untouched. The view is
             // refreshed either way.
             BaseList list = this.mDataListView.DataList.Copy();
-            CommOp.Controls.frmSendDataList list2 = new CommOp.Controls.frmSendDataList(list, base.mConfig);
+            CommOp.Controls.frmSendDataList form = new CommOp.Controls.frmSendDataList(list, base.mConfig);
             if (this.tabCtrlPage.SelectedIndex == 0)
             {
-                list2.Text = "Send Data List";
+                form.Text = "Send Data List";
             }
             else
             {
-                list2.Text = "Send Data List - " + this.tabCtrlPage.SelectedTab.Text;
+                form.Text = "Send Data List - " + this.tabCtrlPage.SelectedTab.Text;
             }
-            if (list2.ShowDialog() == DialogResult.OK)
+            if (form.ShowDialog() == DialogResult.OK)
             {
                 if (this.tabCtrlPage.SelectedIndex == 0)
                 {
@@ -450,11 +450,11 @@ namespace CommOp.Controls
             this.tabCtrlPage.TabPages.Add("Send Data List");
             for (int i = 0; i < base.mConfig.FileTagList.Count; i++)
             {
-                string str = base.mConfig.FileTagList[i].ToString();
+                string title = base.mConfig.FileTagList[i].ToString();
                 // Titles are rebuilt from the stored tags, showing only the part after the last
                 // backslash.
-                str = str.Substring(str.LastIndexOf(@"\") + 1);
-                this.tabCtrlPage.TabPages.Add(str);
+                title = title.Substring(title.LastIndexOf(@"\") + 1);
+                this.tabCtrlPage.TabPages.Add(title);
             }
             this.RefreshListArea();
         }
@@ -849,7 +849,7 @@ namespace CommOp.Controls
                 BaseData data = this.mDataListView.DataList.GetItem(singleSelectId);
                 if (data is CommandData)
                 {
-                    this.mTimeForNextItem = DateTime.Now.AddMilliseconds((double) this.GetIntervalInMilliseconds());
+                    this.mTimeForNextItem = DateTime.Now.AddMilliseconds(this.GetIntervalInMilliseconds());
                 }
                 else
                 {
@@ -859,14 +859,14 @@ namespace CommOp.Controls
                         BaseData nextData = this.GetNextItem(singleSelectId);
                         if (nextData is CommandData)
                         {
-                            this.mTimeForNextItem = DateTime.Now.AddMilliseconds((double) this.GetIntervalInMilliseconds());
+                            this.mTimeForNextItem = DateTime.Now.AddMilliseconds(this.GetIntervalInMilliseconds());
                         }
                         else
                         {
                             CommonData next = (CommonData) nextData;
                             if ((next.Format != emViewFormat.WaitPeriod) && (next.Format != emViewFormat.WaitTime))
                             {
-                                this.mTimeForNextItem = DateTime.Now.AddMilliseconds((double) this.GetIntervalInMilliseconds());
+                                this.mTimeForNextItem = DateTime.Now.AddMilliseconds(this.GetIntervalInMilliseconds());
                             }
                             else
                             {
@@ -1074,17 +1074,17 @@ namespace CommOp.Controls
             {
                 Point point = new Point(e.X, e.Y);
                 Rectangle rectangle = new Rectangle();
-                int num = 0;
-                while (num < this.tabCtrlPage.TabCount)
+                int tabIndex = 0;
+                while (tabIndex < this.tabCtrlPage.TabCount)
                 {
-                    rectangle = this.tabCtrlPage.GetTabRect(num);
+                    rectangle = this.tabCtrlPage.GetTabRect(tabIndex);
                     if (rectangle.Contains(point))
                     {
                         break;
                     }
-                    num++;
+                    tabIndex++;
                 }
-                this.tabCtrlPage.SelectedIndex = num;
+                this.tabCtrlPage.SelectedIndex = tabIndex;
             }
         }
 
@@ -1120,12 +1120,12 @@ namespace CommOp.Controls
         {
             // Only .sds and .txt files become pages. Other dropped files are ignored without a
             // message.
-            string[] data = (string[]) e.Data.GetData(DataFormats.FileDrop, true);
-            foreach (string str in data)
+            string[] fileNames = (string[]) e.Data.GetData(DataFormats.FileDrop, true);
+            foreach (string fileName in fileNames)
             {
-                if (this.IsSendDataFileName(str))
+                if (this.IsSendDataFileName(fileName))
                 {
-                    this.AddPageFromFile(str);
+                    this.AddPageFromFile(fileName);
                 }
             }
         }
@@ -1146,8 +1146,7 @@ namespace CommOp.Controls
         private void sendDataList_SelectedIndexChanged(object sender, EventArgs e)
         {
             int singleSelectId = HelpFunction.GetSingleSelectId(this.sendDataList);
-            bool flag = singleSelectId != -1;
-            if (flag)
+            if (singleSelectId != -1)
             {
                 this.toolTip.SetToolTip(this.sendDataList, this.mDataListView.DataList.GetItem(singleSelectId).Comments);
             }
@@ -1181,16 +1180,16 @@ namespace CommOp.Controls
         /// </summary>
         private int GetIntervalInMilliseconds()
         {
-            int num = 1000;
+            int multiplier = 1000;
             if (this.cmbIntervalUnit.SelectedIndex == 0)
             {
-                num = 1;
+                multiplier = 1;
             }
             else if (this.cmbIntervalUnit.SelectedIndex == 2)
             {
-                num = 60000;
+                multiplier = 60000;
             }
-            return (((int) this.txtInterval.Value) * num);
+            return (((int) this.txtInterval.Value) * multiplier);
         }
 
         public bool HasDataSelected => 

@@ -255,8 +255,8 @@ namespace CommOp.Controls
         {
             if (this.mConfig.QuickLink as ConsoleLinkData != null)
             {
-                string t = System.Text.Encoding.ASCII.GetString(e.Data);
-                this.SetContentText(t);
+                string text = System.Text.Encoding.ASCII.GetString(e.Data);
+                this.SetContentText(text);
                 return;
             }
 
@@ -269,10 +269,8 @@ namespace CommOp.Controls
             {
                 return;
             }
-            string showString = string.Empty;
-            Color fontColor = this.mConfig.LogWindowOptions.ColorForSentText;
-            showString = this.GetShowRecvString(e);
-            fontColor = this.mConfig.LogWindowOptions.ColorForRecText;
+            string showString = this.GetShowRecvString(e);
+            Color fontColor = this.mConfig.LogWindowOptions.ColorForRecText;
             showString = showString.Replace("\r\n", "\r");
             showString = showString.Replace("\n", "\r");
             showString = showString.Replace("\r", "\r\n");
@@ -289,7 +287,7 @@ namespace CommOp.Controls
         {
             if (this.txtDisplay.InvokeRequired)
             {
-                ctlStandardLogWindow._SafeSetTextCall d = new _SafeSetTextCall(this.SaftSetSendText3);
+                ctlStandardLogWindow._SafeSetTextCall d = new _SafeSetTextCall(this.SetSendText);
                 this.BeginInvoke(d, new object[]
                 {
             data,
@@ -298,16 +296,16 @@ namespace CommOp.Controls
             }
             else
             {
-                this.SaftSetSendText3(data, isSendData);
+                this.SetSendText(data, isSendData);
             }
         }
 
-        private void SaftSetSendText3(byte[] data, bool isSendData)
+        private void SetSendText(byte[] data, bool isSendData)
         {
             if (this.mConfig.QuickLink as ConsoleLinkData != null)
             {
-                string t = System.Text.Encoding.ASCII.GetString(data);
-                this.SetContentText(t);
+                string text = System.Text.Encoding.ASCII.GetString(data);
+                this.SetContentText(text);
                 return;
             }
 
@@ -325,7 +323,6 @@ namespace CommOp.Controls
             if (isSendData)
             {
                 showString = this.GetShowSendString(data);
-                fontColor = this.mConfig.LogWindowOptions.ColorForSentText;
             }
             showString = showString.Replace("\r\n", "\r");
             showString = showString.Replace("\n", "\r");
@@ -347,34 +344,34 @@ namespace CommOp.Controls
             StringBuilder sb = new StringBuilder();
             if (this.CRBuffer != null)
             {
-                byte[] temp = new byte[this.CRBuffer.Length + data.Length];
-                Array.Copy(this.CRBuffer, temp, this.CRBuffer.Length);
-                Array.Copy(data, 0, temp, this.CRBuffer.Length, data.Length);
-                for (int iData = 0; iData < temp.Length; iData++)
+                byte[] joined = new byte[this.CRBuffer.Length + data.Length];
+                Array.Copy(this.CRBuffer, joined, this.CRBuffer.Length);
+                Array.Copy(data, 0, joined, this.CRBuffer.Length, data.Length);
+                for (int iData = 0; iData < joined.Length; iData++)
                 {
-                    if (temp[iData] == CRBytes[0])
+                    if (joined[iData] == CRBytes[0])
                     {
-                        int CRFrontPosition = -1;
+                        int CREndPosition = -1;
                         for (int iCR = 0; iCR < CRBytes.Length; iCR++)
                         {
-                            if (iData + iCR < temp.Length)
+                            if (iData + iCR < joined.Length)
                             {
-                                if (temp[iData + iCR] != CRBytes[iCR])
+                                if (joined[iData + iCR] != CRBytes[iCR])
                                 {
-                                    CRFrontPosition = -1;
+                                    CREndPosition = -1;
                                     break;
                                 }
-                                CRFrontPosition = iData + iCR;
+                                CREndPosition = iData + iCR;
                             }
                             else
                             {
-                                CRFrontPosition = -1;
+                                CREndPosition = -1;
                                 break;
                             }
                         }
-                        if (CRFrontPosition != -1)
+                        if (CREndPosition != -1)
                         {
-                            int startIndex = CRFrontPosition - this.CRBuffer.Length + 1;
+                            int startIndex = CREndPosition - this.CRBuffer.Length + 1;
                             byte[] showBuffer = new byte[startIndex];
                             Array.Copy(data, showBuffer, startIndex);
                             string tempText = this.GetViewString(showBuffer);
@@ -398,32 +395,32 @@ namespace CommOp.Controls
             {
                 if (showData[iData] == CRBytes[0])
                 {
-                    int CRFrontPosition = -1;
+                    int CREndPosition = -1;
                     for (int iCR = 0; iCR < CRBytes.Length; iCR++)
                     {
                         if (iData + iCR < showData.Length)
                         {
                             if (showData[iData + iCR] != CRBytes[iCR])
                             {
-                                CRFrontPosition = -1;
+                                CREndPosition = -1;
                                 break;
                             }
-                            CRFrontPosition = iData + iCR;
+                            CREndPosition = iData + iCR;
                         }
                         else
                         {
-                            CRFrontPosition = -1;
+                            CREndPosition = -1;
                             break;
                         }
                     }
-                    if (CRFrontPosition != -1)
+                    if (CREndPosition != -1)
                     {
-                        int showDataLength = CRFrontPosition - lastNoCRPosition;
+                        int showDataLength = CREndPosition - lastNoCRPosition;
                         byte[] showBuffer = new byte[showDataLength];
                         Array.Copy(showData, lastNoCRPosition + 1, showBuffer, 0, showDataLength);
                         string tempText = this.GetViewString(showBuffer);
                         sb.AppendLine(tempText);
-                        lastNoCRPosition = CRFrontPosition;
+                        lastNoCRPosition = CREndPosition;
                         iData = iData + CRBytes.Length - 1;
                     }
                 }
@@ -446,17 +443,17 @@ namespace CommOp.Controls
             {
                 return this.GetViewString(e.Data);
             }
-            DateTime cTime = DateTime.Now;
-            TimeSpan span = cTime - this.mLastRecTime;
-            this.mLastRecTime = cTime;
+            DateTime now = DateTime.Now;
+            TimeSpan span = now - this.mLastRecTime;
+            this.mLastRecTime = now;
             StringBuilder sb = new StringBuilder();
-            if ((span.TotalMilliseconds > (double)this.mConfig.LogWindowOptions.TimeOutForLineBreak) && this.mConfig.LogWindowOptions.LineBreakOnTimeout)
+            if ((span.TotalMilliseconds > this.mConfig.LogWindowOptions.TimeOutForLineBreak) && this.mConfig.LogWindowOptions.LineBreakOnTimeout)
             {
                 sb.AppendLine();
                 sb.Append(lwOption.RecPrompt);
                 if (this.mConfig.ViewStatus.IsShowTime)
                 {
-                    string time = cTime.ToString(this.mConfig.Options.TimeFormat);
+                    string time = now.ToString(this.mConfig.Options.TimeFormat);
                     sb.AppendFormat("({0})", time);
                 }
                 if ((this.mConfig.ViewStatus.IsShowDataSource && ((e.DataSourceDescription != string.Empty) && (e.DataSourceDescription != null))))
@@ -498,8 +495,7 @@ namespace CommOp.Controls
                 sTime = DateTime.Now.ToString(this.mConfig.Options.TimeFormat);
                 sb.Append("(" + sTime + ") ");
             }
-            sTime = this.GetViewString(data);
-            sb.AppendLine(sTime);
+            sb.AppendLine(this.GetViewString(data));
             this.mIsNewLine = true;
             this.mIsSendUpdate = true;
             return sb.ToString();
