@@ -106,6 +106,11 @@ namespace CommOp.Tests
             Assert.Empty(sent);
             Assert.Equal(3, txt.SelectionStart);
             Assert.Equal(2, txt.SelectionLength);
+            // Picking FILE with text that does not parse is refused as for TEXT: HEX is kept.
+            ComboBox format = F<ComboBox>(panel, "cmbShowFormat");
+            Assert.NotNull(CloseModal(() => format.SelectedIndex = (int)emViewFormat.File));
+            Assert.Equal((int)emViewFormat.Hex, format.SelectedIndex);
+            Assert.Equal(emViewFormat.Hex, F<CommonData>(panel, "mData").Format);
         }
 
         [Fact]

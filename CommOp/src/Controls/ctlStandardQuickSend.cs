@@ -331,11 +331,9 @@ namespace CommOp.Controls
 
         private void cmbShowFormat_SelectedIndexChanged(object sender, EventArgs e)
         {
-            // When the user leaves Dec or Hex for a text format and the current text does not
+            // When the user leaves Dec or Hex for any other format and the current text does not
             // parse, the old selection is restored.
-            if (cmbShowFormat.SelectedIndex != (int)emViewFormat.File && 
-                cmbShowFormat.SelectedIndex != (int)emViewFormat.ComStatus &&
-                (mData.Format == emViewFormat.Dec || mData.Format == emViewFormat.Hex) && 
+            if ((mData.Format == emViewFormat.Dec || mData.Format == emViewFormat.Hex) && 
                 !CheckInstanceInputValid())
             {
                 // The handler is detached around the revert so that setting SelectedIndex does not
